@@ -1,0 +1,7 @@
+/// <summary>
+/// Marker status effect with no data of its own; the type alone carries the meaning.
+/// </summary>
+[System.Serializable]
+public class CarryingPoop : StatusEffect
+{
+}

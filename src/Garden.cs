@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Room type for the garden; behaviour comes from Room.
+/// </summary>
+public class Garden : Room
+{
+}

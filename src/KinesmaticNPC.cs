@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to NPC.
+/// </summary>
+public class KinesmaticNPC : NPC
+{}

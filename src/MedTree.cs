@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Furniture that uses only the base behaviour.
+/// </summary>
+public class MedTree : Furniture
+{
+
+}

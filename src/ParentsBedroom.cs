@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Room type that adds nothing to the base room.
+/// </summary>
+public class ParentsBedroom : Room
+{
+
+}

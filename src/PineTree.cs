@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Furniture that uses only the base behaviour.
+/// </summary>
+public class PineTree : Furniture {   
+
+}

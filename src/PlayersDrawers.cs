@@ -1,0 +1,74 @@
+using UnityEngine;
+
+/// <summary>
+/// The drawer opens on use and closes by itself one second after the last use. It gives one thermal
+/// vest, once per save.
+/// </summary>
+public class PlayersDrawers : MultiStateFurniture
+{
+    public Transform soundSoundSource;
+    bool soundStop = false;
+    bool dontHave1 = true;
+
+    public override void Init(Room theParent)
+    {
+        base.Init(theParent);
+        GoToState(0);
+    }
+
+    public override void InteractWith()
+    {
+        base.InteractWith();
+
+        // soundStop keeps repeated presses while the drawer is open from replaying the open sound.
+        if (!soundStop)
+        {
+            FMODUnity.RuntimeManager.PlayOneShot("event:/PlayerHouse/DrawOpen", soundSoundSource.position);
+            soundStop = true;
+        }
+        // Each press restarts the one-second close timer.
+        CancelInvoke("ReturnToClosed");
+        Invoke("ReturnToClosed", 1);
+
+        if (dontHave1)
+        {
+            ThermalVest addedItem = new ThermalVest();
+            InventoryManager.instance.AddItem(addedItem, 1);
+            dontHave1 = false;
+        }
+
+        GoToState(1);
+    }
+    void ReturnToClosed()
+    {
+        GoToState(0);
+        FMODUnity.RuntimeManager.PlayOneShot("event:/PlayerHouse/DrawClose", soundSoundSource.position);
+        soundStop = false;
+    }
+
+
+
+    public override FurnitureLoadPackage GetLoadPackage()
+    {
+        return new PlayersDrawersLoadPackage(currState, dontHave1);
+    }
+
+    public override void LoadPackageData(FurnitureLoadPackage package)
+    {
+        base.LoadPackageData(package);
+        // The package field has a different name but holds the same "not yet given" flag that
+        // GetLoadPackage saved.
+        dontHave1 = ((PlayersDrawersLoadPackage)package).dontHave2;
+    }
+
+    [System.Serializable]
+    public class PlayersDrawersLoadPackage : MultiStateFurnitureLoadPackage
+    {
+        public bool dontHave2;
+        public PlayersDrawersLoadPackage(int theState, bool doWeHave) : base(theState)
+        {
+            dontHave2 = doWeHave;
+        }
+
+    }
+}

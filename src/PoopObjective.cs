@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty component; it has no behaviour of its own.
+/// </summary>
+public class PoopObjective : UnityEngine.MonoBehaviour
+{
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+[ExecuteInEditMode]
+[RequireComponent(typeof(Camera))]
+public class UIViewport : MonoBehaviour
+{
+	public Camera sourceCamera;
+
+	public Transform topLeft;
+
+	public Transform bottomRight;
+
+	public float fullSize = 1f;
+
+	private Camera mCam;
+
+	private void Start()
+	{
+		mCam = base.GetComponent<Camera>();	
+		
+
+		if (sourceCamera == null)
+		{
+			sourceCamera = Camera.main;
+		}
+	}
+
+	private void LateUpdate()
+	{
+		if (topLeft != null && bottomRight != null)
+		{
+			Vector3 vector = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 vector2 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			// Build a normalized viewport rect between the two markers. Screen y grows upward, so
+			// bottomRight gives the origin. Its height is topLeft.y minus bottomRight.y.
+			Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+			// Orthographic size follows the region's share of the screen. For example, fullSize 1
+			// with a half-height rect gives 0.5.
+			float num = fullSize * rect.height;
+			// Assign only when the value changes, because this runs every frame, even in edit
+			// mode.
+			if (rect != mCam.rect)
+			{
+				mCam.rect = rect;
+			}
+			if (mCam.orthographicSize != num)
+			{
+				mCam.orthographicSize = num;
+			}
+		}
+	}
+}
