@@ -1,0 +1,9 @@
+// Stand-in for Unity's engine (UnityEngine): GradientAlphaKey, an alpha at a time of a Gradient. Not Unity's code.
+namespace UnityEngine {
+	public struct GradientAlphaKey {
+		public float alpha;
+		public float time;
+
+		public GradientAlphaKey(float alpha, float time){ this.alpha = alpha; this.time = time; }
+	}
+}

@@ -1,0 +1,90 @@
+// Stand-in for Unity's engine (UnityEngine): Mathf, float maths helpers. Not Unity's code.
+using System;
+
+namespace UnityEngine {
+	public struct Mathf {
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public static readonly float Epsilon = float.Epsilon;
+
+		public static float Sin(float f){ return (float)Math.Sin(f); }
+		public static float Cos(float f){ return (float)Math.Cos(f); }
+		public static float Tan(float f){ return (float)Math.Tan(f); }
+		public static float Atan2(float y, float x){ return (float)Math.Atan2(y, x); }
+		public static float Sqrt(float f){ return (float)Math.Sqrt(f); }
+		public static float Pow(float f, float p){ return (float)Math.Pow(f, p); }
+		public static float Abs(float f){ return Math.Abs(f); }
+		public static int Abs(int i){ return Math.Abs(i); }
+		public static float Min(float a, float b){ return a < b ? a : b; }
+		public static int Min(int a, int b){ return a < b ? a : b; }
+		public static float Max(float a, float b){ return a > b ? a : b; }
+		public static int Max(int a, int b){ return a > b ? a : b; }
+		public static float Round(float f){ return (float)Math.Round(f); }
+		public static int RoundToInt(float f){ return (int)Math.Round(f); }
+		public static float Floor(float f){ return (float)Math.Floor(f); }
+		public static int FloorToInt(float f){ return (int)Math.Floor(f); }
+		public static float Ceil(float f){ return (float)Math.Ceiling(f); }
+		public static int CeilToInt(float f){ return (int)Math.Ceiling(f); }
+		public static float Sign(float f){ return f >= 0f ? 1f : -1f; }
+
+		public static float Clamp(float value, float min, float max){ return value < min ? min : value > max ? max : value; }
+		public static int Clamp(int value, int min, int max){ return value < min ? min : value > max ? max : value; }
+		public static float Clamp01(float value){ return value < 0f ? 0f : value > 1f ? 1f : value; }
+
+		public static float Lerp(float a, float b, float t){ return a + (b - a) * Clamp01(t); }
+		public static float LerpUnclamped(float a, float b, float t){ return a + (b - a) * t; }
+		public static float InverseLerp(float a, float b, float value){ return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
+		public static float SmoothStep(float from, float to, float t){
+			t = Clamp01(t);
+			t = -2f * t * t * t + 3f * t * t;
+			return to * t + from * (1f - t);
+		}
+		public static float MoveTowards(float current, float target, float maxDelta){
+			if(Math.Abs(target - current) <= maxDelta) return target;
+			return current + Sign(target - current) * maxDelta;
+		}
+		public static float Repeat(float t, float length){ return Clamp(t - Floor(t / length) * length, 0f, length); }
+		public static float PingPong(float t, float length){
+			t = Repeat(t, length * 2f);
+			return length - Math.Abs(t - length);
+		}
+		public static bool Approximately(float a, float b){
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+		}
+
+		// Gradient noise on the integer lattice, in about 0..1.
+		static int[] perm;
+		public static float PerlinNoise(float x, float y){
+			if(perm == null){
+				int[] p = new int[512];
+				for(int i = 0; i < 256; i++) p[i] = i;
+				System.Random r = new System.Random(0);
+				for(int i = 255; i > 0; i--){ int j = r.Next(i + 1); int t = p[i]; p[i] = p[j]; p[j] = t; }
+				for(int i = 0; i < 256; i++) p[256 + i] = p[i];
+				perm = p;
+			}
+			float fx = Floor(x), fy = Floor(y);
+			int xi = (int)fx & 255, yi = (int)fy & 255;
+			x -= fx; y -= fy;
+			float u = Fade(x), v = Fade(y);
+			int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1];
+			int ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
+			float n = LerpUnclamped(
+				LerpUnclamped(Grad(aa, x, y), Grad(ba, x - 1f, y), u),
+				LerpUnclamped(Grad(ab, x, y - 1f), Grad(bb, x - 1f, y - 1f), u), v);
+			return Clamp01((n + 1f) * 0.5f);
+		}
+		static float Fade(float t){ return t * t * t * (t * (t * 6f - 15f) + 10f); }
+		static float Grad(int h, float x, float y){
+			switch(h & 3){
+				case 0: return x + y;
+				case 1: return -x + y;
+				case 2: return x - y;
+				default: return -x - y;
+			}
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity UI's (uGUI) Image. A stand-in, not Unity's code: it keeps its colour only.
+namespace UnityEngine.UI {
+	public class Image : Graphic {
+	}
+}
