@@ -169,8 +169,8 @@ public class Dad : EatingNPC
         {
             if (currTarget != null)
             {
-                NPCManager.instance.RemoveNPCFromRoom(currTarget, currentRoom.GetRoomName());
-                NPC actualTarget = currTarget;
+                NPCManager.instance.RemoveNPCFromRoom((NPC)currTarget, currentRoom.GetRoomName());
+                NPC actualTarget = (NPC)currTarget;
                 Destroy(actualTarget.gameObject);
                 currTarget = null;
             }

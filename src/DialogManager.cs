@@ -177,7 +177,7 @@ public class DialogManager : MonoBehaviour
 	/// Blocking dialog; ignored unless fully closed. The file name is recorded even when ignored,
 	/// which SetStateClosed checks afterwards.
 	/// </summary>
-	public void DisplayDialog(string fileName, Actor[] theActors, bool selfClosing, DialogCallBack finishedCallback, bool restorePlayerControl)
+	public void DisplayDialog(string fileName, Actor[] theActors, bool selfClosing = false, DialogCallBack finishedCallback = null, bool restorePlayerControl = true)
 	{
 		recentText = fileName;
 

@@ -558,9 +558,7 @@ public class InventoryManager : MonoBehaviour {
 
             //set the renderer to a blank transparent pixel
             Sprite transparentSprite;
-            // This key differs in case from the "TransparentPixel" key used in RemoveItem, so both
-            // keys are looked up in ItemSprites.
-            VisualBank.instance.ItemSprites.TryGetValue("transparentPixel", out transparentSprite);
+            VisualBank.instance.ItemSprites.TryGetValue("TransparentPixel", out transparentSprite);
             spr.sprite2D = transparentSprite;
             spr.MakePixelPerfect();
             itemsHeld[x].theSprite = spr;
@@ -885,7 +883,7 @@ public class InventoryManager : MonoBehaviour {
             //the old item
             if (itemsEquipped[index].GetSprite().name == equippedSprites[index].sprite2D.name) {
                 Sprite sprite;
-                VisualBank.instance.ItemSprites.TryGetValue("transparentPixel", out sprite);
+                VisualBank.instance.ItemSprites.TryGetValue("TransparentPixel", out sprite);
                 equippedSprites[index].sprite2D = sprite;
             }
 

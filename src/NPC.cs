@@ -173,7 +173,7 @@ public class NPC : Actor
 		if(this.gameObject != null)
 		{
 			if(this.gameObject.activeInHierarchy)
-				CancelInvoke("MoveToNewRoom");
+				CancelInvoke("MoveToNewRoomByDoor");
 		}
 	}
 	public virtual void RoomAwake()

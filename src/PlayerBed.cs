@@ -156,8 +156,8 @@ public class PlayerBed : DragableFurniture
 
             // At factor 0 the camera is zoomed to 0.5 and sits on the fixed bed point. At 1 it is
             // at rest size on the room centre.
-            GameCamera.instance.ZoomCamera(Mathf.Lerp(0.5f, GameCamera.instance.RestSize, wakeUpFactor));
-            GameCamera.instance.MoveCamera(Vector3.Lerp(new Vector3(0.75f, 1.3875f, 0), WorldManager.instance.GetActiveZone().GetActiveRoom().transform.position, wakeUpFactor));
+            GameCamera.instance.SetCameraZoom(Mathf.Lerp(0.5f, GameCamera.instance.RestSize, wakeUpFactor));
+            GameCamera.instance.SetCameraPosition(Vector3.Lerp(new Vector3(0.75f, 1.3875f, 0), WorldManager.instance.GetActiveZone().GetActiveRoom().transform.position, wakeUpFactor));
 
             // The int cast truncates, so the last frame shows only when the factor is exactly 1.
             // For example, with 13 frames and a factor of 0.5 the frame is 6.
@@ -186,7 +186,7 @@ public class PlayerBed : DragableFurniture
     {
         wokenUp = true;
         GameCamera.instance.FreeCam = false;
-        GameCamera.instance.ZoomCamera(GameCamera.instance.RestSize);
+        GameCamera.instance.SetCameraZoom(GameCamera.instance.RestSize);
 		QuestManager.instance.CompleteQuest("Wake Up");
 		MainUiRoot.instance.SetAlpha(0);
         theAnimator.enabled = true;

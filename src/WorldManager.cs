@@ -539,7 +539,7 @@ public class WorldManager : MonoBehaviour {
 	}
 	#endregion
 	#region Room Logic
-	public void LoadRoom(string roomName, string exitingDoor, string enteringDoor, float transitionTime, float transitionDelay){
+	public void LoadRoom(string roomName, string exitingDoor, string enteringDoor, float transitionTime, float transitionDelay = 0){
 		
 		// if we are already transitioning, dont start up a transition
 		if(transitioning){

@@ -1,7 +1,6 @@
         using System;
         using System.Collections.Generic;
         using UnityEngine;
-        using UnityEngine.Rendering;
 
 /// <summary>
 /// Saved quest progress. objectives and objectiveStatuses are parallel arrays matched by index.

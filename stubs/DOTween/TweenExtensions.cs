@@ -3,6 +3,7 @@ namespace DG.Tweening {
 	public static class TweenExtensions {
 		// complete: first jumps to the end, firing OnComplete (not for endless loops).
 		public static void Kill(this Tween t, bool complete = false){
+			if(t == null) return;
 			if(complete && t.loops >= 0) t.GoTo(t.FullTime());
 			t.KillNow();
 		}

@@ -51,6 +51,12 @@ namespace UnityEngine {
 
 		static void Finish(Coroutine c){ c.done = true; c.stack.Clear(); running.Remove(c); }
 
+		// A coroutine that waits on one that has just ended goes on in the same frame.
+		static void ResumeWaiters(Coroutine done){
+			foreach(Coroutine w in running.ToArray())
+				if(!w.done && ReferenceEquals(w.wait, done)) Step(w);
+		}
+
 		static void Step(Coroutine c){
 			while(!c.done){
 				IEnumerator top = c.stack.Peek();
@@ -65,7 +71,7 @@ namespace UnityEngine {
 				if(c.done) return;
 				if(!more){
 					c.stack.Pop();
-					if(c.stack.Count == 0){ Finish(c); return; }
+					if(c.stack.Count == 0){ Finish(c); ResumeWaiters(c); return; }
 					continue;
 				}
 				object y = top.Current;
