@@ -26,7 +26,7 @@ public class GameStats : MonoBehaviour {
 
 		// The checks are independent ifs, so every child is tested against every name. If a name
 		// occurs twice, the last match in the hierarchy wins.
-		foreach(Transform child in transform.GetComponentsInChildren<Transform>()) {
+		foreach(Transform child in transform.GetComponentsInChildren<Transform>(true)) {
 			if(child.name == "SpeedInfo") {
 				speedLabel = child.GetComponent<UILabel>();
 			} if(child.name == "FundsInfo") {

@@ -66,9 +66,13 @@ namespace UnityEngine {
 		}
 
 		static bool Ready(MonoBehaviour mb){ return !mb.destroyed && mb.enabledF && mb.onEnabled && mb.go.activeInHierarchy; }
+		// Only those ready when the pass begins: one enabled during it waits for the next frame.
 		static void Loop(string msg){
-			foreach(Component c in comps.ToArray())
-				if(c is MonoBehaviour mb && mb.started && Ready(mb)) Send(mb, msg, null);
+			List<MonoBehaviour> ready = new List<MonoBehaviour>();
+			foreach(Component c in comps)
+				if(c is MonoBehaviour mb && mb.started && Ready(mb)) ready.Add(mb);
+			foreach(MonoBehaviour mb in ready)
+				if(Ready(mb)) Send(mb, msg, null);
 		}
 
 		internal static void Register(GameObject g){ (g.isAsset ? assets : objects).Add(g); }
