@@ -74,6 +74,9 @@ public class PathingNPC : NPC
 
 		if (currPathIndex >= waypoints.Count)
 		{
+			// Cleared first, so an override that does not call the base arrives only once.
+			thePath = null;
+			currPathIndex = -1;
 			ArrivedAtDestination();
 		}
 		else if (Time.deltaTime > 0.0f)
