@@ -72,6 +72,8 @@ public static class MainScene {
 		go.tag = "Player";
 		Rigidbody2D body = go.AddComponent<Rigidbody2D>();
 		body.gravityScale = 0f;
+		// Linear drag: the player stops once the code no longer sets his velocity (control taken).
+		body.drag = 5f;
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(0.16f, 0.08f);
 		box.offset = new Vector2(0f, 0.04f);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): plain 2D physics (bodies moving by velocity, bounds overlap, trigger/collision messages, joints, CircleCast). Not Unity's code.
+// Stand-in for Unity's engine (UnityEngine): plain 2D physics (bodies moving by velocity, bounds overlap, solid bodies pushed apart, trigger/collision messages, joints, CircleCast). Not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -240,13 +240,16 @@ namespace UnityEngine {
 				Rigidbody2D rb = cols[i].attachedRigidbody;
 				rbs[i] = rb != null && Live(rb) ? rb : null;
 			}
+			Separate(cols, lo, hi, rbs);
 			HashSet<Pair> now = new HashSet<Pair>();
 			for(int i = 0; i < n; i++) for(int k = i + 1; k < n; k++){
 				if(rbs[i] == null && rbs[k] == null) continue;
 				if(ReferenceEquals(rbs[i], rbs[k])) continue;
-				if(lo[i].x >= hi[k].x || lo[k].x >= hi[i].x || lo[i].y >= hi[k].y || lo[k].y >= hi[i].y) continue;
-				if(!Overlap(cols[i], cols[k])) continue;
 				bool trig = cols[i].isTrigger || cols[k].isTrigger;
+				// Solid colliders stay in contact while they touch (within Unity's default contact offset).
+				float m = trig ? 0f : ContactOffset;
+				if(lo[i].x >= hi[k].x + m || lo[k].x >= hi[i].x + m || lo[i].y >= hi[k].y + m || lo[k].y >= hi[i].y + m) continue;
+				if(trig && !Overlap(cols[i], cols[k])) continue;
 				if(!trig && !Dynamic(rbs[i]) && !Dynamic(rbs[k])) continue;
 				Collider2D a = cols[i], b = cols[k];
 				if(a.id > b.id){ Collider2D x = a; a = b; b = x; }
@@ -256,6 +259,38 @@ namespace UnityEngine {
 			contacts = now;
 			foreach(Pair p in old) if(!now.Contains(p)) Send(p, p.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
 			foreach(Pair p in now) Send(p, old.Contains(p) ? (p.trigger ? "OnTriggerStay2D" : "OnCollisionStay2D") : (p.trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D"));
+		}
+
+		const float ContactOffset = 0.01f;
+
+		// Pushes each Dynamic body's solid colliders out of the solid colliders they overlap (by
+		// bounds), along the axis of least overlap: fully out of static, kinematic and bodyless ones,
+		// shared by mass between two Dynamic bodies. The velocity into the contact is lost (between
+		// two Dynamic bodies they keep their common velocity, by momentum).
+		static void Separate(List<Collider2D> cols, Vector2[] lo, Vector2[] hi, Rigidbody2D[] rbs){
+			for(int i = 0; i < cols.Count; i++){
+				if(!Dynamic(rbs[i]) || cols[i].isTrigger) continue;
+				for(int k = 0; k < cols.Count; k++){
+					Rigidbody2D a = rbs[i], b = rbs[k];
+					if(cols[k].isTrigger || ReferenceEquals(a, b) || (Dynamic(b) && k < i)) continue;
+					float ox = Math.Min(hi[i].x, hi[k].x) - Math.Max(lo[i].x, lo[k].x), oy = Math.Min(hi[i].y, hi[k].y) - Math.Max(lo[i].y, lo[k].y);
+					if(ox <= 0f || oy <= 0f) continue;
+					Vector2 n = ox < oy ? new Vector2(lo[i].x + hi[i].x < lo[k].x + hi[k].x ? -1f : 1f, 0f) : new Vector2(0f, lo[i].y + hi[i].y < lo[k].y + hi[k].y ? -1f : 1f);
+					float d = Math.Min(ox, oy), share = Dynamic(b) ? b.Mass / (a.Mass + b.Mass) : 1f;
+					Shift(a, n * (d * share), lo, hi, rbs);
+					if(Dynamic(b)) Shift(b, n * (d * (share - 1f)), lo, hi, rbs);
+					float va = Vector2.Dot(a.velocity, n), vb = b == null || b.bodyType == RigidbodyType2D.Static ? 0f : Vector2.Dot(b.velocity, n);
+					if(va >= vb) continue;
+					float vc = Dynamic(b) ? (a.Mass * va + b.Mass * vb) / (a.Mass + b.Mass) : vb;
+					a.velocity += n * (vc - va);
+					if(Dynamic(b)) b.velocity += n * (vc - vb);
+				}
+			}
+		}
+		static void Shift(Rigidbody2D rb, Vector2 d, Vector2[] lo, Vector2[] hi, Rigidbody2D[] rbs){
+			Vector3 p = rb.transform.position;
+			rb.transform.position = new Vector3(p.x + d.x, p.y + d.y, p.z);
+			for(int j = 0; j < rbs.Length; j++) if(ReferenceEquals(rbs[j], rb)){ lo[j] += d; hi[j] += d; }
 		}
 
 		static void Send(Pair p, string msg){
