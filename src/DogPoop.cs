@@ -44,7 +44,7 @@ public class DogPoop : NPC
 
 		Item selectedItem = InventoryManager.instance.GetCurrentlySelectedItem();
 		// Anything other than the shovel gets the cannot-pickup sound and a hint dialog.
-		if(selectedItem.GetName().Equals("Shovel"))
+		if(selectedItem != null && selectedItem.GetName().Equals("Shovel"))
 		{
 			//Check if already carrying poop
 			if(Player.instance.HasStatusEffect<CarryingPoop>())
