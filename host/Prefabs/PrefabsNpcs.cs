@@ -47,11 +47,11 @@ public static partial class Prefabs {
 			dog.GetComponent<Dog>().poopNPCPrefab = Resources.Load<GameObject>("NPCs/PlayerHouse/DogPoop");
 			return dog;
 		case "BackyardSquirrel":
-			return Character<BackyardSquirrel>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating");
+			return Leaper(Character<BackyardSquirrel>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating"));
 		case "BackyardSquirrel2":
-			return Character<BackyardSquirrel2>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating");
+			return Leaper(Character<BackyardSquirrel2>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating"));
 		case "BackyardSquirrel3":
-			return Character<BackyardSquirrel3>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating");
+			return Leaper(Character<BackyardSquirrel3>(name, "Enemies/Squirrel/Jump", "Enemies/Squirrel/AttackEating"));
 		case "LightningStrike":
 			return Lightning();
 		case "PlayerBed":
@@ -123,6 +123,12 @@ public static partial class Prefabs {
 		go.GetComponent<T>().soundEmitters = Emitters(go, events);
 		SprChild(go, "Sprite", 0f, 0.4f, true).GetComponent<Animator>().runtimeAnimatorController = Controller(name);
 		SprChild(go, "Shadow");
+		return go;
+	}
+
+	// A squirrel's leap (JumpAttackNPC.Jump, 1 unit a second) slows to a stop over about its 1 unit range.
+	static GameObject Leaper(GameObject go){
+		go.GetComponent<Rigidbody2D>().drag = 1f;
 		return go;
 	}
 
