@@ -128,7 +128,7 @@ public static partial class Prefabs {
 		PlaceNpc(r, "BookShelf", 2.2f, 0.2f);
 		PlaceNpc(r, "Toybox", -1.6f, -0.6f);
 		PlaceNpc(r, "Teddy", -1.6f, -0.5f);
-		PlaceNpc(r, "Savings", -0.8f, 1.45f);
+		PlaceNpc(r, "Savings", -0.6f, 1.45f);
 		PlaceNpc(r, "Walkman", 1.6f, -1f);
 	}
 
