@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,11 +31,21 @@ public class ItemTests {
 		w.Run("wait 120");
 	}
 
+	// Presses INTERACT on each page once it is typed out (a press in the frames that end the
+	// typing starts the next page while the last one is still being typed).
 	static void CloseDialog(World w){
-		for (int i = 0; i < 30 && (DialogManager.instance.isDialogBeingShown || !Player.instance.playerControlled); i++){
-			w.Run("press INTERACT", "wait 30");
+		UILabel text = GameObject.Find("DialogText").GetComponent<UILabel>();
+		for (int i = 0; i < 60 && DialogManager.instance.isDialogBeingShown; i++){
+			string shown = text.text;
+			w.Run("wait 15");
+			if (text.text == shown && DialogManager.instance.isDialogBeingShown){
+				w.Run("press INTERACT");
+			}
 		}
+		w.Run("wait 10");
 	}
+
+	static void Dump(World w, string n){ System.IO.File.WriteAllLines("/tmp/p11_dump_" + n + ".txt", w.screen.Concat(w.log).Append("pos " + At + " dlg " + DialogManager.instance.isDialogBeingShown)); }
 
 	static Vector3 At { get { return Player.instance.transform.position; } }
 
@@ -174,5 +185,152 @@ public class ItemTests {
 			Assert.Single(w.screen.FindAll(l => l == "+1000 Funds"));
 			Assert.Empty(w.Errors());
 		}
+	}
+
+	// 2. Searching furniture
+
+	[Fact]
+	public void TheBathroomGivesTissuesAndMedsAndKeepsSomePillsBack(){
+		using (World w = House()){
+			Enter(w, "Bathroom", "BathroomDoor");
+			Walk(w, 40f, 0.75f);
+			w.Run("press INTERACT", "wait 30", "press INTERACT", "wait 30");
+			Assert.Equal(2, Held("Tissue"));
+			Walk(w, 38.5f, 0.75f);
+			Face(w, "VERTICAL", 1);
+			w.Run("press INTERACT", "wait 30");
+			Assert.Equal(3, Held("Medicine"));
+			Assert.Contains("+3", w.screen);
+			w.Run("press INTERACT", "wait 120");
+			Assert.Equal(6, Held("Medicine"));
+			Assert.Contains("I still have pills. Better save the rest.", w.screen);
+			CloseDialog(w);
+			w.Run("press INTERACT", "wait 120");
+			Assert.Equal(6, Held("Medicine"));
+			CloseDialog(w);
+
+			// Empty, the sink still has some for a player without any.
+			for (int i = 0; i < 6; i++){
+				InventoryManager.instance.RemoveItem("Medicine");
+			}
+			w.Run("press INTERACT", "wait 120");
+			Assert.Equal(3, Held("Medicine"));
+			Assert.Contains("Lucky I left some pills for later.", w.screen);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void DispensersGiveTheirStockAndNoMore(){
+		using (World w = House()){
+			InventoryManager.instance.gotBag = true;
+			InventoryManager.instance.SetNewInventoryDimensions(8, 4);
+			QuestManager.instance.ActivateQuest("Tying The Knot");
+			string[] furniture = { "Fridge", "KitchenSink", "Toolbox", "LivingRoomDisplayCabinet", "ParentsVanity", "PlayersDrawers", "Wardrobe", "BathroomDrawers" };
+			foreach (string name in furniture){
+				for (int i = 0; i < 4; i++){
+					Find<Furniture>(name).InteractWith();
+				}
+			}
+			w.Run("wait 90");
+			Assert.Equal(24, Held("Beer"));
+			Assert.Equal(3, Held("Banana"));
+			Assert.Equal(3, Held("Antidote"));
+			Assert.Equal(3, Held("Poison"));
+			Assert.Equal(1, Held("Batteries"));
+			Assert.Equal(1, Held("ThermalVest"));
+			Assert.Equal(1, Held("Trainers"));
+			Assert.Equal(4, Held("Tissue"));
+			Assert.True(QuestManager.instance.GetQuestByName("Tying The Knot").IsObjectiveComplete("GetTrainers"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void TheLeavingPapersStayHiddenUntilLeavingTheNest(){
+		using (World w = House()){
+			string[] furniture = { "CoatRack", "KitchenTable", "ParentsBedsideLockerLeft" };
+			string[] thoughts = { "I'll get it when I'm ready.", "I hid it. I'm not ready yet.", "It can stay there for now." };
+			for (int i = 0; i < furniture.Length; i++){
+				Find<Furniture>(furniture[i]).InteractWith();
+				CloseDialog(w);
+				Assert.Contains(thoughts[i], w.screen);
+			}
+			Assert.False(InventoryManager.instance.CheckIfHoldingItem("Plane Ticket"));
+
+			QuestManager.instance.ActivateQuest("Leaving The Nest");
+			foreach (string name in furniture){
+				Find<Furniture>(name).InteractWith();
+				Find<Furniture>(name).InteractWith();
+			}
+			w.Run("wait 90");
+			Assert.Equal(1, Held("Plane Ticket"));
+			Assert.Equal(1, Held("College Letter"));
+			Assert.Equal(1, Held("Passport"));
+			Quest nest = QuestManager.instance.GetQuestByName("Leaving The Nest");
+			foreach (string tag in new[] { "FindTicket", "FindLetter", "FindPassport" }){
+				Assert.True(nest.IsObjectiveComplete(tag));
+			}
+			Assert.False(DialogManager.instance.isDialogBeingShown);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 3. Examining furniture
+
+	[Fact]
+	public void ExaminingTheWindowAndTheEaselShowsTheirThoughts(){
+		using (World w = House()){
+			Walk(w, 0f, 1.3f);
+			w.Run("press INTERACT");
+			CloseDialog(w);
+			Assert.Contains("Nice view. The treehouse has a better one.", w.screen);
+			Go(w, "VERTICAL", 0.6f);
+			Go(w, "HORIZONTAL", -1.6f);
+			w.Run("press INTERACT");
+			CloseDialog(w);
+			Assert.Contains("One of Mom's paintings.", w.screen);
+			Assert.Contains("I still don't get it, but it's nice.", w.screen);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void FlavourDialogsFollowDadAndTheQuests(){
+		using (World w = House()){
+			string[] furniture = { "FrontDoor", "DogHouse", "TV", "Toilet", "PaintCan", "Crib", "CornerTable", "CounterSpace", "DownStairsWindow", "ParentsWindow", "TreehouseWindow" };
+			string[] lines = { "That door's stuck, son. Use the back.", "The dog's house. It smells like dog.", "Dad's watching. Better leave it on.", "I don't need to go right now.",
+				"Wet paint. Better not touch it.", "My old crib. Now it's Bro's.", "Dad pawned it.", "Leave it, it's mine. I'll warm it up later.",
+				"The garden looks quiet from here.", "Mom and Dad have a nice view.", "No time to stare out the window." };
+			for (int i = 0; i < furniture.Length; i++){
+				Find<Furniture>(furniture[i]).InteractWith();
+				CloseDialog(w);
+				// The TV's line closes itself 1.5 s after it is typed out.
+				w.Run("wait 100");
+				Assert.Contains(lines[i], w.screen);
+			}
+			Find<Furniture>("ParentsBed").InteractWith();
+			Assert.False(DialogManager.instance.isDialogBeingShown);
+
+			Dad.instance.GetInBed(Find<ParentsBed>("ParentsBed"));
+			QuestManager.instance.ActivateQuest("Going To Miss That View");
+			QuestManager.instance.CompleteQuest("Going To Miss That View");
+			CloseDialog(w);
+			foreach (string name in new[] { "FrontDoor", "DogHouse", "ParentsBed" }){
+				Find<Furniture>(name).InteractWith();
+				CloseDialog(w);
+			}
+			Assert.Contains("The front door is stuck again.", w.screen);
+			Assert.Contains("Good boy. Guard your house.", w.screen);
+			Assert.Contains(File("dadInBed"), w.screen);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// The first line of a global dialog file, as shown.
+	static string File(string name){
+		string text = Resources.Load<TextAsset>("Dialog/English/Global/" + name).text;
+		int at = text.IndexOf("1:") + 2;
+		return text.Substring(at, text.IndexOf('#', at) - at);
 	}
 }
