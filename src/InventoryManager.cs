@@ -806,11 +806,13 @@ public class InventoryManager : MonoBehaviour {
 
             //Add the combined item to the player's inventory
             AddItem(combination, 1);
-        } else   //Just let the player know an item combination was unsuccessful
-            infoLabel.text = "Those do not combine together.";
+        }
 
         ResetCombineValues();
         SelectNewItem(itemsHeld[currentSelectedIndex].theSprite.transform.parent.transform);
+        //Just let the player know an item combination was unsuccessful (after SelectNewItem, which writes the description)
+        if (combination == null)
+            infoLabel.text = "Those do not combine together.";
     }
 
 
