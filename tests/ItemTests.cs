@@ -327,6 +327,239 @@ public class ItemTests {
 		}
 	}
 
+	// 4. The inventory grid
+
+	static int Selected { get { return InventoryManager.instance.GetCurrentSelectedIndex(); } }
+	static GameObject Grid { get { return GameObject.Find("UI Root/InGameUI/InventoryManager/Container"); } }
+	static float Alpha(string label){
+		return GameObject.Find("UI Root/InGameUI/InventoryManager/Container/InfoBar/" + label).GetComponent<UILabel>().alpha;
+	}
+
+	[Fact]
+	public void TheGridOpensMovesWithWrapAroundAndCloses(){
+		using (World w = House()){
+			Add("Apple");
+			Add("Walkman");
+			w.Run("press INVENTORY", "wait 5");
+			Assert.True(InventoryManager.instance.isInvOpen());
+			Assert.False(Player.instance.playerControlled);
+			Assert.Contains("A fresh looking apple.", w.screen);
+			Assert.Contains("Funds", w.screen);
+			Assert.Contains("Strength", w.screen);
+			Assert.Equal(0.5f, Alpha("Use/UseLabel"));
+			Assert.Equal(1f, Alpha("Combine/CombineLabel"));
+
+			w.Run("axis -1 1 HORIZONTAL");
+			Assert.Equal(3, Selected);
+			Assert.Equal(0.5f, Alpha("Combine/CombineLabel"));
+			w.Run("axis 1 1 HORIZONTAL", "axis 1 1 HORIZONTAL");
+			Assert.Equal(1, Selected);
+			Assert.Contains("Needs batteries to play.", w.screen);
+			w.Run("axis 1 1 VERTICAL");
+			Assert.Equal(1, Selected);
+
+			w.Run("press INVENTORY", "wait 5");
+			Assert.False(InventoryManager.instance.isInvOpen());
+			Assert.Null(Grid);
+			Assert.True(Player.instance.playerControlled);
+			Assert.Equal("Walkman", InventoryManager.instance.GetCurrentlySelectedItem().GetName());
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void TheBigGridWrapsRowsAndColumns(){
+		using (World w = House()){
+			InventoryManager.instance.gotBag = true;
+			InventoryManager.instance.SetNewInventoryDimensions(8, 4);
+			w.Run("press INVENTORY", "wait 5");
+			w.Run("axis -1 1 VERTICAL");
+			Assert.Equal(24, Selected);
+			w.Run("axis 1 1 VERTICAL");
+			Assert.Equal(0, Selected);
+			w.Run("axis 1 1 VERTICAL", "axis -1 1 HORIZONTAL");
+			Assert.Equal(15, Selected);
+			w.Run("axis 1 1 HORIZONTAL");
+			Assert.Equal(8, Selected);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void TheGridStaysShutWhileCarryingBroOrPoop(){
+		using (World w = House()){
+			Player.instance.SetAnimatorBool("CarryBabyBro", true);
+			w.Run("press INVENTORY", "wait 5");
+			Assert.False(InventoryManager.instance.isInvOpen());
+			Player.instance.SetAnimatorBool("CarryBabyBro", false);
+			Player.instance.AddStatusEffect(new CarryingPoop());
+			w.Run("press INVENTORY", "wait 5");
+			Assert.False(InventoryManager.instance.isInvOpen());
+			Player.instance.RemoveStatusEffects<CarryingPoop>();
+			w.Run("press INVENTORY", "wait 5");
+			Assert.True(InventoryManager.instance.isInvOpen());
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 5. Throwing
+
+	[Fact]
+	public void ThrowingSendsAnAppleFlyingAndLosesOne(){
+		using (World w = House()){
+			Add("Apple", 2);
+			Face(w, "VERTICAL", -1);
+			float y = At.y;
+			w.Run("hold 20 THROW ITEM", "wait 20");
+			ItemNPC apple = Array.Find(UnityEngine.Object.FindObjectsOfType<ItemNPC>(), n => n.name == "Apple" && n.transform.position.x < 10f);
+			Assert.NotNull(apple);
+			Assert.True(apple.GetComponent<Rigidbody2D>().velocity.y < -1f);
+			Assert.Equal(1, Held("Apple"));
+			Assert.Equal(0f, ThrowMeterScript.instance.GetMeterFillAmount());
+			w.Run("wait 120");
+			Assert.True(apple.transform.position.y < y - 1f);
+			Assert.True(apple.GetComponent<Rigidbody2D>().velocity.magnitude < 0.05f);
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+
+			// Picked up again, it is an apple like any other.
+			Go(w, "VERTICAL", apple.transform.position.y + 0.45f);
+			Face(w, "VERTICAL", -1);
+			w.Run("press INTERACT", "wait 20");
+			Assert.Equal(2, Held("Apple"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void OnlyAThrowableSelectedIsThrown(){
+		using (World w = House()){
+			int lying = UnityEngine.Object.FindObjectsOfType<ItemNPC>().Length;
+			w.Run("hold 20 THROW ITEM", "wait 20");
+			Add("Walkman");
+			w.Run("hold 20 THROW ITEM", "wait 20");
+			Assert.Equal(1, Held("Walkman"));
+			Assert.Equal(lying, UnityEngine.Object.FindObjectsOfType<ItemNPC>().Length);
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+			Assert.Equal(0f, ThrowMeterScript.instance.GetMeterFillAmount());
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 6. Combining
+
+	[Fact]
+	public void AppleAndPoisonMakeAPoisonedApple(){
+		using (World w = House()){
+			Add("Apple");
+			Add("Poison", 2);
+			w.Run("press INVENTORY", "wait 5", "press COMBINE ITEM");
+			Assert.Contains("Combine with what?", w.screen);
+			w.Run("axis 1 1 HORIZONTAL", "press COMBINE ITEM", "wait 5");
+			Assert.Equal(1, Held("ApplePoison"));
+			Assert.Equal(0, Held("Apple"));
+			Assert.Equal(1, Held("Poison"));
+			w.Run("axis -1 1 HORIZONTAL");
+			Assert.Contains("This apple is poisonous.", w.screen);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void CombiningSaysWhatWentWrong(){
+		using (World w = House()){
+			Add("Walkman");
+			Add("Fish");
+			w.Run("press INVENTORY", "wait 5", "press COMBINE ITEM", "press COMBINE ITEM", "wait 5");
+			Assert.Contains("Choose another item...", w.screen);
+			w.Run("axis 1 1 HORIZONTAL", "press COMBINE ITEM", "wait 5");
+			Assert.Contains("Those do not combine together.", w.screen);
+			Assert.Equal(1, Held("Walkman"));
+			Assert.False(InventoryManager.instance.GetIsCombining());
+			w.Run("axis 1 1 HORIZONTAL", "press COMBINE ITEM", "wait 5");
+			Assert.Contains("Nothing here to combine.", w.screen);
+
+			// The table works both ways round.
+			Assert.Equal("FishAntidote", ItemCombinationMaster.instance.Combine(new Antidote(), new Fish()).GetName());
+			Assert.Null(ItemCombinationMaster.instance.Combine(new Poison(), new Antidote()));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 7. Equipping
+
+	[Fact]
+	public void TrainersEquipAndUnequip(){
+		using (World w = House()){
+			QuestManager.instance.ActivateQuest("Tying The Knot");
+			Add("Trainers");
+			w.Run("press INVENTORY", "wait 5", "press EQUIP ITEM", "wait 5");
+			Assert.Equal(1.75f, Player.instance.speed);
+			Assert.Contains("LV1", w.screen);
+			Assert.Equal("TrainersOn", Player.instance.reskinAnimation.spriteSheetName);
+			Assert.True(QuestManager.instance.GetQuestByName("Tying The Knot").IsObjectiveComplete("WearTrainers"));
+			Assert.Equal("Trainers", InventoryManager.instance.GetEquippedItems()[(int)EquipableItem.TypeOfEquipment.FEET].GetName());
+
+			w.Run("press EQUIP ITEM", "wait 5");
+			Assert.Equal(1.5f, Player.instance.speed);
+			Assert.Equal("LV0", Player.instance.speedLevel);
+			Assert.Equal("Barefoot", Player.instance.reskinAnimation.spriteSheetName);
+			Assert.Null(InventoryManager.instance.GetEquippedItems()[(int)EquipableItem.TypeOfEquipment.FEET]);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void ASlotHoldsOneItemAndEachHasItsEffect(){
+		using (World w = House()){
+			Add("Trainers");
+			Add("StolenTrainers");
+			Add("ThermalVest");
+			w.Run("press INVENTORY", "wait 5", "press EQUIP ITEM", "axis 1 1 HORIZONTAL", "press EQUIP ITEM", "wait 5");
+			Assert.Null(InventoryManager.instance.GetEquippedItems()[(int)EquipableItem.TypeOfEquipment.FEET]);
+			Assert.Equal(1.5f, Player.instance.speed);
+			w.Run("press EQUIP ITEM", "wait 5");
+			Assert.Equal(2f, Player.instance.speed);
+			Assert.Equal("LV2", Player.instance.speedLevel);
+			Assert.Equal("StolenTrainersOn", Player.instance.reskinAnimation.spriteSheetName);
+			Assert.Equal(-1, PersistantStatsManager.instance.theStats.karmaPoints);
+			Assert.Contains("-1 Karma \"Stolen Goods\"", w.screen);
+
+			w.Run("axis 1 1 HORIZONTAL", "press EQUIP ITEM", "wait 5");
+			Assert.Equal(37.2f, Player.instance.coreTemp);
+			Assert.Contains("37.2°C", w.screen);
+			w.Run("press EQUIP ITEM", "wait 5");
+			Assert.Equal(37f, Player.instance.coreTemp);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 8. Using
+
+	[Fact]
+	public void MedicineAndBananaAreUsedUp(){
+		using (World w = House()){
+			PersistantStatsManager.instance.AddMedication(-60);
+			Add("Medicine", 2);
+			Add("Banana");
+			Add("Walkman");
+			w.Run("press INVENTORY", "wait 5", "press USE ITEM", "wait 5");
+			Assert.Equal(100, PersistantStatsManager.instance.theStats.medicationLevel);
+			Assert.Equal(1, Held("Medicine"));
+			Assert.Contains("100%", w.screen);
+
+			w.Run("axis 1 1 HORIZONTAL", "press USE ITEM", "wait 5");
+			Assert.Equal(150, Player.instance.playerStrength);
+			Assert.Equal(0, Held("Banana"));
+			Assert.Contains("150%", w.screen);
+			w.Run("wait 130");
+			Assert.Equal(149, Player.instance.playerStrength);
+
+			w.Run("axis 1 1 HORIZONTAL", "press USE ITEM", "wait 5");
+			Assert.Equal(1, Held("Walkman"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	// The first line of a global dialog file, as shown.
 	static string File(string name){
 		string text = Resources.Load<TextAsset>("Dialog/English/Global/" + name).text;
