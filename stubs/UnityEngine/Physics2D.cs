@@ -276,7 +276,8 @@ namespace UnityEngine {
 					float ox = Math.Min(hi[i].x, hi[k].x) - Math.Max(lo[i].x, lo[k].x), oy = Math.Min(hi[i].y, hi[k].y) - Math.Max(lo[i].y, lo[k].y);
 					if(ox <= 0f || oy <= 0f) continue;
 					Vector2 n = ox < oy ? new Vector2(lo[i].x + hi[i].x < lo[k].x + hi[k].x ? -1f : 1f, 0f) : new Vector2(0f, lo[i].y + hi[i].y < lo[k].y + hi[k].y ? -1f : 1f);
-					float d = Math.Min(ox, oy), share = Dynamic(b) ? b.Mass / (a.Mass + b.Mass) : 1f;
+					// A body held by a joint to the other gives way alone (the joint pulls it back in).
+					float d = Math.Min(ox, oy), share = !Dynamic(b) || Holds(a, b) ? 1f : Holds(b, a) ? 0f : b.Mass / (a.Mass + b.Mass);
 					Shift(a, n * (d * share), lo, hi, rbs);
 					if(Dynamic(b)) Shift(b, n * (d * (share - 1f)), lo, hi, rbs);
 					float va = Vector2.Dot(a.velocity, n), vb = b == null || b.bodyType == RigidbodyType2D.Static ? 0f : Vector2.Dot(b.velocity, n);
@@ -286,6 +287,10 @@ namespace UnityEngine {
 					if(Dynamic(b)) b.velocity += n * (vc - vb);
 				}
 			}
+		}
+		static bool Holds(Rigidbody2D held, Rigidbody2D by){
+			foreach(AnchoredJoint2D j in held.GetComponents<AnchoredJoint2D>()) if(j.enabledF && j.connectedBody == by) return true;
+			return false;
 		}
 		static void Shift(Rigidbody2D rb, Vector2 d, Vector2[] lo, Vector2[] hi, Rigidbody2D[] rbs){
 			Vector3 p = rb.transform.position;
