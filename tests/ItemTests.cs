@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,8 +43,6 @@ public class ItemTests {
 		}
 		w.Run("wait 10");
 	}
-
-	static void Dump(World w, string n){ System.IO.File.WriteAllLines("/tmp/p11_dump_" + n + ".txt", w.screen.Concat(w.log).Append("pos " + At + " dlg " + DialogManager.instance.isDialogBeingShown)); }
 
 	static Vector3 At { get { return Player.instance.transform.position; } }
 
@@ -556,6 +553,81 @@ public class ItemTests {
 
 			w.Run("axis 1 1 HORIZONTAL", "press USE ITEM", "wait 5");
 			Assert.Equal(1, Held("Walkman"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// 9. Dragging and pushing
+
+	[Fact]
+	public void DraggingTheToyBoxOffTheTeddyLetsItBeTaken(){
+		using (World w = House()){
+			HiddenUnderItem teddy = Find<HiddenUnderItem>("Teddy");
+			Transform box = Find<ToyBox>("Toybox").transform;
+			teddy.InteractWith();
+			Assert.Equal(0, Held("Teddy"));
+
+			Go(w, "VERTICAL", -0.4f);
+			Go(w, "HORIZONTAL", -1.0f);
+			float x = box.position.x;
+			w.Run("down INTERACT", "axis 1 60 HORIZONTAL");
+			Assert.Equal(Player.PlayerState.Drag, Player.instance.GetPlayerState());
+			w.Run("up INTERACT", "wait 5");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+			Assert.True(box.position.x > x + 0.5f);
+			Assert.Equal(RigidbodyType2D.Static, box.GetComponent<Rigidbody2D>().bodyType);
+
+			Go(w, "VERTICAL", -0.9f);
+			Go(w, "HORIZONTAL", -1.6f);
+			Face(w, "VERTICAL", 1);
+			w.Run("press INTERACT", "wait 20");
+			Assert.Equal(1, Held("Teddy"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void PushingTheWardrobeUncoversTheSavings(){
+		using (World w = House()){
+			Transform wardrobe = Find<MultiStateDraggable>("Wardrobe").transform;
+			Walk(w, -0.25f, 1.2f);
+			Go(w, "VERTICAL", 1.42f);
+			w.Run("axis -1 100 HORIZONTAL");
+			Assert.Equal(Player.PlayerState.PushHeavy, Player.instance.GetPlayerState());
+			w.Run("axis -1 200 HORIZONTAL");
+			Assert.True(wardrobe.position.x < -1.1f);
+			w.Run("axis 1 10 HORIZONTAL", "axis -1 10 VERTICAL");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+
+			Walk(w, -0.6f, 1.0f);
+			Face(w, "VERTICAL", 1);
+			w.Run("press INTERACT", "wait 30");
+			Assert.Equal(1, Held("Savings"));
+			Assert.Contains("+1000 Funds", w.screen);
+			Assert.Equal(1000, PersistantStatsManager.instance.theStats.goldCollected);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void TheBarbecueBarricadesTheBackDoorAndTheBreachBegins(){
+		using (World w = House()){
+			QuestManager.instance.ActivateQuest("Secure The House");
+			Garden(w);
+			Walk(w, 97.35f, 2.2f);
+			Face(w, "HORIZONTAL", 1);
+			w.Run("down INTERACT", "axis -1 30 HORIZONTAL", "up INTERACT", "wait 5");
+			Assert.Equal(QuestState.InProgress, State("Secure The House"));
+			w.Run("down INTERACT", "axis -1 90 HORIZONTAL", "axis 1 48 VERTICAL", "up INTERACT", "wait 5");
+			Assert.Equal(QuestState.Complete, State("Secure The House"));
+			CloseDialog(w);
+			Assert.Contains("The back door is blocked. They're safe inside.", w.screen);
+			Assert.Equal(QuestState.InProgress, State("Into The Breach"));
+			Assert.True(BackyardSquirrel.instance.gameObject.activeInHierarchy);
+
+			// Locked now: INTERACT does not take hold of it again.
+			w.Run("wait 60", "down INTERACT", "axis 1 20 HORIZONTAL", "up INTERACT");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
 			Assert.Empty(w.Errors());
 		}
 	}
