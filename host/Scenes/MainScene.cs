@@ -238,7 +238,7 @@ public static class MainScene {
 		options.AddComponent<ButtonSelectorStats>();
 		Row<MusicControls>(options, "Music", "Music", ArrowButtonScript.optionsScripts.MUSIC).musicValue = 5;
 		Row<SFXControls>(options, "SFX", "Sound FX", ArrowButtonScript.optionsScripts.SFX).SFXvalue = 5;
-		Row<TextSpeedControls>(options, "TextSpeed", "Text Speed", ArrowButtonScript.optionsScripts.TEXTSPEED).textSpeedValue = 3;
+		Row<TextSpeedControls>(options, "TextSpeed", "Text Speed", ArrowButtonScript.optionsScripts.TEXTSPEED).textSpeedValue = 5;
 		MenuButton<JustSave>(options, "JustSave", "Save");
 		MenuButton<OptionsButton>(options, "Options", "Options");
 		MenuButton<ReturnToMenuButton>(options, "ReturnToMenu", "Main Menu");
