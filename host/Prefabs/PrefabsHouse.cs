@@ -39,9 +39,17 @@ public static partial class Prefabs {
 
 	static T Lighting<T>(GameObject room) where T : CustomLightingManager {
 		T m = Obj("Lighting", room).AddComponent<T>();
-		m.customGradient = new Gradient();
-		m.customGradientTwo = new Gradient();
+		m.customGradient = DayGradient();
+		m.customGradientTwo = DayGradient();
 		return m;
+	}
+
+	// The tint over a day: dark blue at midnight (0 and 1), white at noon (0.5).
+	static Gradient DayGradient(){
+		Color night = new Color(0.3f, 0.3f, 0.6f);
+		Gradient g = new Gradient();
+		g.colorKeys = new GradientColorKey[]{ new GradientColorKey(night, 0f), new GradientColorKey(Color.white, 0.5f), new GradientColorKey(night, 1f) };
+		return g;
 	}
 
 	static SwitchRoomShadow Shadow(GameObject room, string name){
@@ -52,11 +60,12 @@ public static partial class Prefabs {
 		return s;
 	}
 
-	// Furniture: a renderer, a solid box and the script, on layer Interactable.
+	// Furniture: a renderer tinted by its room's lighting, a solid box and the script, on layer Interactable.
 	static T Furn<T>(GameObject room, string name, float x, float y, float w, float h, float rot = 0f) where T : Furniture {
 		GameObject go = Obj(name, room, x, y, rot);
 		go.layer = FurnitureLayer;
 		Spr(go);
+		go.AddComponent<CustomLightingMask>();
 		if (w > 0f){
 			Box(go, w, h);
 		}
