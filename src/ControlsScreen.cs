@@ -24,7 +24,11 @@ public class ControlsScreen : MonoBehaviour
 	public void Update()
 	{
 		if (isMenuOpen && Input.GetKeyDown("escape"))
+		{
 			CloseMenu();
+			PersistantStatsManager.instance.isMedsDecreasing = true;
+			Player.instance.PlayerControlled = true;
+		}
 	}
 	
 	public void OpenMenu()

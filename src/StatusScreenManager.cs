@@ -49,6 +49,8 @@ public class StatusScreenManager : MonoBehaviour {
   public void Update () {
     if (menuIsOpen && Input.GetKeyDown(KeyCode.Escape)) {
       CloseMenu();
+      PersistantStatsManager.instance.isMedsDecreasing = true;
+      Player.instance.PlayerControlled = true;
     }
   }
 
