@@ -92,11 +92,14 @@ public class OptionsStatsTests {
 	}
 
 	[Fact]
-	public void OptionsScreenOpensOnlyAfterWakingAndOutsideThePoopGame(){
+	public void OptionsScreenOpensOnlyAfterWakingAndOutsideThePoopGameAndTheInventory(){
 		using (World w = Dreamed()){
 			w.Run("press OPTIONS SCREEN", "wait 10");
 			Assert.False(StatusScreenManager.instance.isMenuOpen());
 			WakeUp(w);
+			w.Run("press INVENTORY", "press OPTIONS SCREEN", "wait 10");
+			Assert.False(StatusScreenManager.instance.isMenuOpen());
+			w.Run("press INVENTORY", "wait 10");
 			QuestManager.instance.ActivateQuest("It's A Crappy Job");
 			w.Run("press OPTIONS SCREEN", "wait 10");
 			Assert.False(StatusScreenManager.instance.isMenuOpen());
@@ -315,6 +318,19 @@ public class OptionsStatsTests {
 			w.Run("press INVENTORY", "press USE ITEM", "press INVENTORY", "wait 30");
 			Assert.Equal(100, Meds());
 			Assert.False(Glasses.instance.glassesEnabled);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// No warning while the inventory is open: the level still falls past 48.
+	[Fact]
+	public void NoWarningWhileTheInventoryIsOpen(){
+		using (World w = Awake()){
+			PersistantStatsManager.instance.AddMedication(-(Meds() - 49));
+			w.Run("press INVENTORY", "wait 300");
+			Assert.Equal(48, Meds());
+			w.Run("press INVENTORY", "wait 200");
+			Assert.DoesNotContain(w.screen, l => l.StartsWith("A headache"));
 			Assert.Empty(w.Errors());
 		}
 	}
