@@ -284,7 +284,7 @@ public class Dog : RandomWanderNPC
 		newPoop.transform.parent = theTransform.parent;
 		newPoop.layer = LayerMask.NameToLayer("NPC");
 		NPC newPoopNPC = newPoop.GetComponent<NPC>();
-		newPoopNPC.Init(currentRoom, true);
+		newPoopNPC.Init(currentRoom, false);
 		NPCManager.instance.AddNPCToRoom(newPoopNPC, currentRoom.GetRoomName());
 
         // Seven piles on the ground kill the player and clear the info panel after 2 seconds.
