@@ -1,3 +1,4 @@
+#pragma warning disable SYSLIB0011
 using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
