@@ -46,6 +46,8 @@ public class MovingTests {
 			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
 			Assert.False(GameObject.Find("Player/JumpShadow").GetComponent<SpriteRenderer>().enabled);
 
+			w.Run("axis -1 2 HORIZONTAL", "axis -1 2 HORIZONTAL");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
 			w.Run("down DEFEND", "wait 5");
 			Assert.Equal(Player.PlayerState.Defend, Player.instance.GetPlayerState());
 			x = At.x;
@@ -162,6 +164,112 @@ public class MovingTests {
 			w.Run("axis 1 3 VERTICAL", "press INTERACT", "wait 90");
 			Assert.Equal("Garden", Room);
 			Assert.True(Player.instance.playerControlled);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// Dad, sent into the kitchen's sliding-door area, is brought through that door by a beer
+	// dropped at its other side, in the garden.
+	[Fact]
+	public void AnNpcFollowsFoodThroughADoor(){
+		using (World w = InHouse()){
+			Arrive(w, "KitchenLivingRoom", "SlidingDoor");
+			Dad.instance.StartPath(new Vector3(82.8f, -1.1f, 0f));
+			w.Run("wait 180", "axis -1 3 VERTICAL", "press INTERACT", "wait 90");
+			Assert.Equal("Garden", Room);
+			Assert.Contains(Dad.instance, NPCManager.instance.GetAllNPCsInRoom("KitchenLivingRoom"));
+			InventoryManager.instance.AddItem(new Beer(), 1, false);
+			w.Run("axis -1 3 VERTICAL", "press THROW ITEM", "wait 60");
+			Assert.Contains(Dad.instance, NPCManager.instance.GetAllNPCsInRoom("Garden"));
+			Assert.Equal("Garden", Dad.instance.transform.parent.name);
+			Assert.True((Dad.instance.transform.position - GameObject.Find("GardenBackDoor").transform.position).magnitude < 1f);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void WallsAndFurnitureStopThePlayerAndHeavyFurnitureIsPushedSlowly(){
+		using (World w = InHouse()){
+			Transform wardrobe = GameObject.Find("Wardrobe").transform;
+			w.Run("axis -1 40 HORIZONTAL", "axis 1 40 VERTICAL", "axis -1 60 HORIZONTAL");
+			Assert.Equal(Player.PlayerState.PushHeavy, Player.instance.GetPlayerState());
+			Assert.InRange(wardrobe.position.x, -1.2f, -0.9f);
+			Assert.InRange(At.x - (wardrobe.position.x + 0.45f), 0.07f, 0.09f);
+			w.Run("axis -1 160 VERTICAL");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+			Assert.InRange(At.y, -1.76f, -1.74f);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void NoMovementWhileAMenuOrADialogHasControlAndNoDrift(){
+		using (World w = InHouse()){
+			Vector3 start = At;
+			w.Run("press INVENTORY", "wait 30", "axis -1 30 HORIZONTAL");
+			Assert.True(InventoryManager.instance.isInvOpen());
+			Assert.Equal(start, At);
+			w.Run("press INVENTORY", "wait 30", "axis -1 10 HORIZONTAL");
+			Assert.True(At.x < start.x - 0.1f);
+
+			// Control is taken mid-walk: the player slows to a stop instead of sliding on.
+			Input.SetAxis("HORIZONTAL", -1f);
+			w.commands.Frames(10);
+			DialogManager.instance.DisplayDialog("ladderBack", new Actor[] { Player.instance });
+			float x = At.x;
+			w.commands.Frames(60);
+			Input.SetAxis("HORIZONTAL", 0f);
+			Assert.InRange(x - At.x, 0f, 0.4f);
+			Assert.True(Player.instance.GetComponent<Rigidbody2D>().velocity.magnitude < 0.05f);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// The pogo stick lies in the garden beside the treehouse ladder; the player stands above it.
+	static void OnPogoStick(World w){
+		Arrive(w, "Garden", "TreeHouseLadder");
+		w.Run("axis 1 22 HORIZONTAL", "axis -1 60 VERTICAL", "press INTERACT");
+	}
+
+	static Vector3 Ride { get { return Player.instance.activeVehicle.transform.position; } }
+
+	[Fact]
+	public void ThePogoStickHopsTheWayOfTheAxesOrInPlaceAndLetsThePlayerOff(){
+		using (World w = InHouse()){
+			OnPogoStick(w);
+			Assert.NotNull(Player.instance.activeVehicle);
+			Assert.Null(GameObject.Find("PogoStick"));
+			Assert.False(Player.instance.GetSpriteRenderer().enabled);
+			Vector3 from = Ride;
+			w.Run("axis -1 3 HORIZONTAL", "wait 40");
+			Assert.InRange(from.x - Ride.x, 1.45f, 1.55f);
+			Assert.Equal(from.y, Ride.y);
+			from = Ride;
+			Transform sprite = Player.instance.activeVehicle.transform.Find("Sprite");
+			w.Run("press JUMP/ACTION", "wait 10");
+			Assert.True(sprite.localPosition.y > 0.7f);
+			w.Run("wait 30");
+			Assert.Equal(from, Ride);
+			Assert.Equal(0.4f, sprite.localPosition.y, 3);
+			w.Run("press INTERACT", "wait 5");
+			Assert.Null(Player.instance.activeVehicle);
+			Assert.True(Player.instance.GetSpriteRenderer().enabled);
+			Assert.True((from + new Vector3(0f, 0.55f, 0f) - At).magnitude < 0.001f);
+			Assert.True((from - GameObject.Find("PogoStick").transform.position).magnitude < 0.001f);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// Input is read only between hops, and a hop stops at a wall.
+	[Fact]
+	public void ThePogoStickIgnoresInputMidHopAndStopsAtWalls(){
+		using (World w = InHouse()){
+			OnPogoStick(w);
+			Vector3 from = Ride;
+			w.Run("axis 1 3 HORIZONTAL", "press INTERACT", "axis -1 3 VERTICAL", "wait 40");
+			Assert.NotNull(Player.instance.activeVehicle);
+			Assert.Equal(from.y, Ride.y);
+			Assert.Equal(106f - 0.15f, Ride.x, 3);
 			Assert.Empty(w.Errors());
 		}
 	}
