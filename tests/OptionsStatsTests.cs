@@ -274,12 +274,12 @@ public class OptionsStatsTests {
 	public void NightLightAndLockerSwitchTheirRoomsAndLightsOutGivesKarmaOnce(){
 		using (World w = Awake()){
 			WorldManager.instance.LoadRoom("HouseHallway", "PlayerBedroomDoor", "HallwayBedroomDoor", 0.5f);
-			w.Run("wait 60", "axis -1 64 VERTICAL", "axis 1 228 HORIZONTAL", "press INTERACT");
+			w.Run("wait 60", "axis -1 75 VERTICAL", "axis 1 270 HORIZONTAL", "press INTERACT");
 			Assert.Equal(0, Shadow("HallwayShadowStatic"));
 			Assert.Equal(0.5f, Object.FindObjectOfType<NightLight>().theCustomLightingManager.blendFactor);
 
 			WorldManager.instance.LoadRoom("ParentsBedroom", "HallwayParentsDoor", "ParentsBedroomDoor", 0.5f);
-			w.Run("wait 60", "axis 1 116 HORIZONTAL", "axis 1 88 VERTICAL", "press INTERACT", "press INTERACT");
+			w.Run("wait 60", "axis 1 126 HORIZONTAL", "axis 1 96 VERTICAL", "press INTERACT", "press INTERACT");
 			Assert.Equal(1, Shadow("ParentsRoomShadowStatic"));
 			Assert.Equal(0, PersistantStatsManager.instance.theStats.karmaPoints);
 			w.Run("press INTERACT");
