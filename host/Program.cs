@@ -73,6 +73,10 @@ public class Commands {
 					throw new ArgumentException(name + " is not an axis");
 				}
 				break;
+			case "down":
+			case "up":
+				name = Name(w, 1);
+				break;
 			case "wait":
 				frames = int.Parse(w[1]);
 				break;
@@ -94,6 +98,9 @@ public class Commands {
 			Frames(frames);
 			Input.SetAxis(name, 0f);
 			Frames(1);
+		} else if (command == "down" || command == "up"){
+			// A key kept held while other commands run (a chord: run while walking, guard while tapping).
+			Hold(name, command == "down");
 		} else if (name != null){
 			Hold(name, true);
 			Frames(frames);
