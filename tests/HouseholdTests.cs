@@ -455,7 +455,7 @@ public class HouseholdTests {
 		}
 	}
 
-	// The fence: during "Warn Mom" the trigger blows it up, the squirrel takes the bag and every
+	// The fence: only during "Warn Mom" does the trigger blow it up; the squirrel takes the bag and every
 	// item, the inventory shrinks and the stolen dialog costs 1000; "Into The Breach" then goes
 	// through the hole to the ThroughFenceWin screen.
 	[Fact]
@@ -470,10 +470,13 @@ public class HouseholdTests {
 			UnityEngine.Object.FindObjectOfType<LightningStrike>().LoadPackageData(new LightningStrike.LightningLoadPackage(-1));
 			InventoryManager.instance.AddItem(new Acorn(), 3);
 			PersistantStatsManager.instance.AddFunds(1500);
-			QuestManager.instance.ActivateQuest("Warn Mom");
-
 			Walk(w, 101.5f, 1.4f);
 			Walk(w, 99f, 1.4f);
+			Assert.False(DialogManager.instance.isDialogBeingShown);
+			Assert.True(InventoryManager.instance.gotBag);
+
+			QuestManager.instance.ActivateQuest("Warn Mom");
+			Walk(w, 101.5f, 1.4f);
 			Read(w);
 			Assert.True(Shown(w, "What is it, boy? The fence?"));
 			w.Run("wait 600");
