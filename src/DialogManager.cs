@@ -411,6 +411,7 @@ public class DialogManager : MonoBehaviour
 					yield return new WaitForSeconds(1.5f);
 					FinishDialog();
 				}
+				break;
 			}
 			// Read each step, so a speed change applies from the next character.
 			yield return new WaitForSeconds(textScrollSpeed);
