@@ -22,6 +22,7 @@ public class PlayerTipsList : MonoBehaviour {
 
     public void AddPlayerTip(string toAdd)
     {
+        InstantRemoveOldPlayerTip();
         // The object name is also the text: PlayerTipsText reads gameObject.name in OnEnable.
         playerTip = new GameObject(toAdd);
         playerTip.layer = gameObject.layer;
@@ -87,7 +88,7 @@ public class PlayerTipsList : MonoBehaviour {
     {
         yield return new WaitForSeconds(delay);
 
-        // Overwrites playerTip, so a tip added before this fires is no longer tracked for removal.
+        InstantRemoveOldPlayerTip();
         playerTip = new GameObject(toAdd);
         playerTip.layer = gameObject.layer;
         playerTip.transform.parent = transform;
