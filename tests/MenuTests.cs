@@ -7,7 +7,7 @@ public class MenuTests {
 	public void IntroEndsInTheTitleMenuOnAnyKey(){
 		using (World w = new World("Intro")){
 			w.Run("wait 60");
-			Assert.Null(MainMenuManager.instance);
+			Assert.True(MainMenuManager.instance == null);
 			w.Run("press INTERACT", "wait 30");
 			Assert.Contains("> New Game", w.screen);
 			Assert.Empty(w.Errors());
