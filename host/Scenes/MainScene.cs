@@ -72,6 +72,8 @@ public static class MainScene {
 		go.tag = "Player";
 		Rigidbody2D body = go.AddComponent<Rigidbody2D>();
 		body.gravityScale = 0f;
+		// Linear drag: the player stops once the code no longer sets his velocity (control taken).
+		body.drag = 5f;
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(0.16f, 0.08f);
 		box.offset = new Vector2(0f, 0.04f);
@@ -238,7 +240,7 @@ public static class MainScene {
 		options.AddComponent<ButtonSelectorStats>();
 		Row<MusicControls>(options, "Music", "Music", ArrowButtonScript.optionsScripts.MUSIC).musicValue = 5;
 		Row<SFXControls>(options, "SFX", "Sound FX", ArrowButtonScript.optionsScripts.SFX).SFXvalue = 5;
-		Row<TextSpeedControls>(options, "TextSpeed", "Text Speed", ArrowButtonScript.optionsScripts.TEXTSPEED).textSpeedValue = 3;
+		Row<TextSpeedControls>(options, "TextSpeed", "Text Speed", ArrowButtonScript.optionsScripts.TEXTSPEED).textSpeedValue = 5;
 		MenuButton<JustSave>(options, "JustSave", "Save");
 		MenuButton<OptionsButton>(options, "Options", "Options");
 		MenuButton<ReturnToMenuButton>(options, "ReturnToMenu", "Main Menu");
