@@ -33,8 +33,8 @@ public class QuestScreen : MonoBehaviour {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 CloseMenu();
-                Player.instance.PlayerControlled = true;
                 PersistantStatsManager.instance.isMedsDecreasing = true;
+                Player.instance.PlayerControlled = true;
             }
         }
     }
