@@ -242,13 +242,28 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
-	public void TheMorningQuestIsListedAndSavedAndTheQuestLogOpensAndCloses(){
+	public void TheMorningQuestIsListedTickedAndFollowedAndTheQuestLogOpensAndCloses(){
 		using (World w = Awake()){
 			foreach (string line in new string[] { "Morning Excercise", "Run for a bit", "Jump three times", "Defend", "Dodge while defending", "Saving Game..." }){
 				Assert.Contains(line, w.screen);
 			}
-			Assert.True(File.Exists(Path.Combine(w.dataPath, "MSVworldData.dat")));
+			string save = Path.Combine(w.dataPath, "MSVworldData.dat");
+			Assert.True(File.Exists(save));
 			Assert.Equal(1, PersistantStatsManager.instance.theStats.questsDone);
+
+			w.Run("down RUN", "axis 1 160 HORIZONTAL", "up RUN");
+			Assert.True(Ticked("Morning Excercise", "Run"));
+			Assert.False(Ticked("Morning Excercise", "Jump"));
+			w.Run("press JUMP/ACTION", "wait 60", "press JUMP/ACTION", "wait 60", "press JUMP/ACTION", "wait 60", "down DEFEND", "wait 5");
+			Assert.True(Ticked("Morning Excercise", "Jump"));
+			Assert.True(Ticked("Morning Excercise", "Defend"));
+			File.Delete(save);
+			w.Run("axis -1 2 HORIZONTAL", "axis -1 2 HORIZONTAL", "wait 40", "up DEFEND", "wait 10");
+			Assert.Equal(QuestState.Complete, Q("Morning Excercise").CurrState);
+			Assert.Null(Listed("Morning Excercise"));
+			Assert.Equal(2, PersistantStatsManager.instance.theStats.questsDone);
+			Assert.Contains("Put my trainers on", w.screen);
+			Assert.True(File.Exists(save));
 
 			w.Run("press QUEST LOG", "wait 30");
 			Assert.True(QuestScreen.instance.IsMenuOpen);
@@ -268,32 +283,23 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
-	public void TheLastObjectiveEndsTheQuestCountsItAndStartsItsFollowUpWithItsDialog(){
+	public void ACompletedQuestShowsItsDialogAndTheFourExceptionsAreNotCounted(){
 		using (World w = Awake()){
-			string save = Path.Combine(w.dataPath, "MSVworldData.dat");
 			QuestManager.instance.ActivateQuest("Saying My Goodbyes");
-			w.Run("wait 10");
-			Assert.Contains("Say goodbye to Dad", w.screen);
-			QuestManager.instance.CompleteObjective("Saying My Goodbyes", "GoodbyeToMom");
-			QuestManager.instance.CompleteObjective("Saying My Goodbyes", "GoodbyeToDad");
-			Assert.True(Ticked("Saying My Goodbyes", "GoodbyeToDad"));
-			Assert.False(Ticked("Saying My Goodbyes", "GoodbyeToBabyBro"));
-			Assert.Equal(QuestState.InProgress, Q("Saying My Goodbyes").CurrState);
-			File.Delete(save);
-			QuestManager.instance.CompleteObjective("Saying My Goodbyes", "GoodbyeToBabyBro");
+			foreach (string tag in new string[] { "GoodbyeToMom", "GoodbyeToDad", "GoodbyeToBabyBro" }){
+				QuestManager.instance.CompleteObjective("Saying My Goodbyes", tag);
+			}
 			w.Run("wait 150");
-			Assert.Equal(QuestState.Complete, Q("Saying My Goodbyes").CurrState);
-			Assert.Equal(2, PersistantStatsManager.instance.theStats.questsDone);
-			Assert.Null(Listed("Saying My Goodbyes"));
-			Assert.Equal(QuestState.InProgress, Q("One Last Goodbye").CurrState);
-			Assert.NotNull(Listed("One Last Goodbye"));
-			Assert.True(File.Exists(save));
 			Assert.Contains("That's everyone. Well, almost.", w.screen);
+			Assert.Equal(QuestState.InProgress, Q("One Last Goodbye").CurrState);
+			Assert.Equal(2, PersistantStatsManager.instance.theStats.questsDone);
 
-			// One of the four that are not counted; it saves when completed instead.
-			QuestManager.instance.ActivateQuest("Stumbin' Up The Stairs");
+			// Not counted, but saved when completed instead of when started.
+			string save = Path.Combine(w.dataPath, "MSVworldData.dat");
 			File.Delete(save);
-			QuestManager.instance.CompleteQuest("Stumbin' Up The Stairs");
+			QuestManager.instance.ActivateQuest("It's A Crappy Job");
+			Assert.False(File.Exists(save));
+			QuestManager.instance.CompleteQuest("It's A Crappy Job");
 			Assert.Equal(2, PersistantStatsManager.instance.theStats.questsDone);
 			Assert.True(File.Exists(save));
 			Assert.Empty(w.Errors());
