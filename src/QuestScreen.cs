@@ -33,6 +33,8 @@ public class QuestScreen : MonoBehaviour {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 CloseMenu();
+                PersistantStatsManager.instance.isMedsDecreasing = true;
+                Player.instance.PlayerControlled = true;
             }
         }
     }
