@@ -8,15 +8,8 @@ public class DialogQuestTests {
 	// morning dialog is open and typing its first page.
 	static World House(){
 		World w = new World();
-		w.NewGame();
-		Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 300");
-		for (int round = 0; round < 4; round++){
-			for (int i = 0; i < 12; i++){
-				w.Run("press JUMP/ACTION");
-			}
-			w.Run("wait 150");
-		}
+		w.Dreamed();
+		w.TapAwake(12, 150);
 		return w;
 	}
 

@@ -11,15 +11,8 @@ public class HouseholdTests {
 	static World House(){
 		UnityEngine.Random.InitState(13);
 		World w = new World();
-		w.NewGame();
-		UnityEngine.Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 300");
-		for (int round = 0; round < 4; round++){
-			for (int i = 0; i < 30; i++){
-				w.Run("press JUMP/ACTION");
-			}
-			w.Run("wait 180");
-		}
+		w.Dreamed();
+		w.TapAwake(30, 180);
 		Read(w);
 		QuestManager.instance.CompleteQuest("Morning Excercise");
 		QuestManager.instance.ActivateQuest("Tying The Knot");

@@ -11,15 +11,8 @@ public class ItemTests {
 	static World House(){
 		World w = new World();
 		UnityEngine.Random.InitState(1);
-		w.NewGame();
-		UnityEngine.Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 300");
-		for (int round = 0; round < 4; round++){
-			for (int i = 0; i < 12; i++){
-				w.Run("press JUMP/ACTION");
-			}
-			w.Run("wait 150");
-		}
+		w.Dreamed();
+		w.TapAwake(12, 150);
 		CloseDialog(w);
 		return w;
 	}

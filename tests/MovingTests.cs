@@ -6,9 +6,8 @@ public class MovingTests {
 	// stands beside his bed with control.
 	static World InHouse(){
 		World w = new World();
-		w.NewGame();
-		Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 400");
+		w.Dreamed();
+		w.Run("wait 100");
 		foreach (int taps in new int[] { 6, 7, 8, 10 }){
 			for (int i = 0; i < taps; i++){
 				w.Run("press JUMP/ACTION");

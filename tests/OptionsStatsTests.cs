@@ -6,20 +6,13 @@ public class OptionsStatsTests {
 	// New Game, the dream won through the game's own GameWin: the wake-up mini-game is running.
 	static World Dreamed(){
 		World w = new World();
-		w.NewGame();
-		Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 300");
+		w.Dreamed();
 		return w;
 	}
 
 	// Woken by tapping, the first dialog closed: the player stands by his bed with control.
 	static World WakeUp(World w){
-		for (int round = 0; round < 4; round++){
-			for (int i = 0; i < 12; i++){
-				w.Run("press JUMP/ACTION");
-			}
-			w.Run("wait 120");
-		}
+		w.TapAwake(12, 120);
 		for (int i = 0; i < 6 && (DialogManager.instance.isDialogBeingShown || i == 0); i++){
 			w.Run("wait 90", "press INTERACT");
 		}

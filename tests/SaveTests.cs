@@ -12,15 +12,8 @@ public class SaveTests {
 	// its own GameWin, the bed tapped awake and the wake-up dialog closed (which autosaves).
 	static World House(){
 		World w = new World();
-		w.NewGame();
-		Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
-		w.Run("wait 300");
-		for (int round = 0; round < 4; round++){
-			for (int tap = 0; tap < 12; tap++){
-				w.Run("press JUMP/ACTION");
-			}
-			w.Run("wait 150");
-		}
+		w.Dreamed();
+		w.TapAwake(12, 150);
 		w.Run("wait 200", "press INTERACT", "wait 200", "press INTERACT", "wait 60");
 		Assert.True(Player.instance.PlayerControlled);
 		return w;

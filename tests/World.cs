@@ -37,6 +37,23 @@ public class World : IDisposable {
 		Run("wait 60", "press INTERACT", "wait 60", "press JUMP/ACTION", "wait 120");
 	}
 
+	// New Game, the dream ended at once through its own GameWin: the wake-up mini-game has begun.
+	public void Dreamed(){
+		NewGame();
+		UnityEngine.Object.FindObjectOfType<PlaneDreamMiniGame>().GameWin();
+		Run("wait 300");
+	}
+
+	// Taps JUMP/ACTION through the wake-up's four rounds, taps times a round, waiting after each.
+	public void TapAwake(int taps, int wait){
+		for (int round = 0; round < 4; round++){
+			for (int i = 0; i < taps; i++){
+				Run("press JUMP/ACTION");
+			}
+			Run("wait " + wait);
+		}
+	}
+
 	public void Dispose(){
 		Debug.output = Console.WriteLine;
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }
