@@ -113,12 +113,12 @@ public class QuestManager
 		// saves.
 		if (this.QuestBank.ContainsKey(questName) && this.QuestBank[questName].CurrState != QuestState.Complete)
 		{
-			this.QuestBank[questName].CompleteQuest();
 			// These named quests do not count toward the quests-done stat.
 			if (questName != "Save Yourself" && questName != "Playing God" && questName != "It's A Crappy Job" && questName != "Stumbin' Up The Stairs")
 			{
 				PersistantStatsManager.instance.AddQuestDone(1);
 			}
+			this.QuestBank[questName].CompleteQuest();
 			HudQuestList.instance.RemoveQuestFromList(questName);
 			// These two quests autosave on completion, since ActivateQuest skips the save for one
 			// of them.

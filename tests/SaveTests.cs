@@ -100,6 +100,9 @@ public class SaveTests {
 			Assert.False(File.Exists(WorldFile(w)));
 			QuestManager.instance.CompleteQuest("It's A Crappy Job");
 			Assert.True(File.Exists(WorldFile(w)));
+			// The follow-up's autosave holds the count with the completed quest in it.
+			QuestManager.instance.CompleteQuest("Morning Excercise");
+			Assert.Equal(2, Read<WorldData>(WorldFile(w)).theStats.questsDone);
 			Assert.Empty(w.Errors());
 		}
 	}
