@@ -49,6 +49,8 @@ public class Zone : MonoBehaviour
 		for (int i = 0; i < rooms.Length; i++)
 		{
 			rooms[i].Init();
+			// A room's own Start waits for its first turn as the active room.
+			rooms[i].enabled = false;
 		}
 
 		if (loadNPCs)
@@ -169,6 +171,7 @@ public class Zone : MonoBehaviour
 		// Shown again last: every SetRenderersEnabled call pauses or resumes the baby's wander,
 		// so the room shown last leaves it wandering.
 		activeRoom.SetRenderersEnabled(true);
+		activeRoom.enabled = true;
 
 		WakeActiveRoom();
 		PathfindingManager.instance.UpdatePathfinding();
@@ -212,6 +215,7 @@ public class Zone : MonoBehaviour
 			}
 		}
 		activeRoom.SetRenderersEnabled(true);
+		activeRoom.enabled = true;
 	}
 
 	/// <summary>

@@ -75,8 +75,13 @@ public class MovingTests {
 	public void TheBedroomDoorTakesThePlayerAndTheCameraToTheHallway(){
 		using (World w = InHouse()){
 			Complete("Tying The Knot");
+			// The hallway's first-entry tip waits for the walk in.
+			Assert.False(InventoryManager.instance.enteredHallwayOnce);
+			Assert.DoesNotContain("Press ESC to Return to Main Menu", w.screen);
 			w.Run(ToBedroomDoor, DownToBedroomDoor, "press INTERACT", "wait 90");
 			Assert.Equal("HouseHallway", Room);
+			w.Run("wait 60");
+			Assert.Contains("Press O to open Options/Save menu", w.screen);
 			Vector3 exit = GameObject.Find("HallwayBedroomDoor/ExitPoint").transform.position;
 			Assert.True((At - exit).magnitude < 0.01f);
 			Assert.InRange(GameCamera.instance.transform.position.x, 15f, 25f);

@@ -95,6 +95,9 @@ public class SaveTests {
 			// Closing the wake-up dialog started Morning Excercise, which saved.
 			Assert.True(File.Exists(WorldFile(w)));
 			Assert.Contains("Saving Game...", w.screen);
+			// Saved in the bedroom: the hallway's and the kitchen's first entries are still to come.
+			WorldData bedroom = Read<WorldData>(WorldFile(w));
+			Assert.False(bedroom.enteredHallwayOnce || bedroom.trackTwoIntensityOnce);
 			File.Delete(WorldFile(w));
 			QuestManager.instance.ActivateQuest("It's A Crappy Job");
 			Assert.False(File.Exists(WorldFile(w)));
