@@ -2,8 +2,9 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Sits on the UI root. Fades the whole in-game HUD through the panel on its "InGameUI" child,
-/// whose alpha multiplies into every widget and panel below it.
+/// Sits on the UI root. Fades the main HUD (the inventory bar, the current item, the stats) through
+/// a panel on "InGameUI/InventoryManager"; the quest list, tips, dialog and screens beside it stay
+/// as their own code sets them.
 /// </summary>
 public class MainUiRoot : MonoBehaviour {
 
@@ -14,7 +15,7 @@ public class MainUiRoot : MonoBehaviour {
 
 	void Awake() {
 		instance = this;
-		inGamePanel = NGUITools.AddMissingComponent<UIPanel>(transform.Find("InGameUI").gameObject);
+		inGamePanel = NGUITools.AddMissingComponent<UIPanel>(transform.Find("InGameUI/InventoryManager").gameObject);
 	}
 
 	public void SetAlpha(float alpha) {

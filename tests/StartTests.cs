@@ -83,7 +83,7 @@ public class StartTests {
 		using (World w = new World()){
 			w.Run("wait 30", "press INTERACT", "wait 5");
 			Assert.Null(GameObject.Find("TitleScreen"));
-			Assert.Equal(0f, MainUiRoot.instance.transform.Find("InGameUI").GetComponent<UIPanel>().alpha);
+			Assert.Equal(0f, MainUiRoot.instance.transform.Find("InGameUI/InventoryManager").GetComponent<UIPanel>().alpha);
 			Assert.Equal(QuestState.Inactive, Q("Save Yourself").CurrState);
 			Assert.True(File.Exists(Path.Combine(w.dataPath, "MSVdeathData.dat")));
 			Assert.NotNull(Object.FindObjectOfType<PlaneDreamCinematic>());
@@ -94,6 +94,10 @@ public class StartTests {
 			Assert.Null(Object.FindObjectOfType<PlaneDreamCinematic>());
 			Assert.NotNull(Object.FindObjectOfType<PlaneDreamMiniGame>());
 			Assert.Equal(QuestState.InProgress, Q("Save Yourself").CurrState);
+			// The main HUD stays hidden; the dream's tip and quest show.
+			w.Run("wait 900");
+			Assert.Contains("Press AWSD or Arrow Keys to move", w.screen);
+			Assert.Contains("Save Yourself", w.screen);
 			Assert.Empty(w.Errors());
 		}
 	}
