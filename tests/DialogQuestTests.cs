@@ -213,7 +213,7 @@ public class DialogQuestTests {
 	public void AChoiceWrapsRoundRunsOnlyThePickedOptionAndHidesWhenThePlayerDies(){
 		using (World w = Awake()){
 			InventoryManager.instance.AddItem(new Shovel(), 1, true);
-			Enter("Garden", -1.2f, -2.5f);
+			Enter("Garden", -3.6f, -3f);
 			w.Run("axis 1 1 VERTICAL", "press INTERACT", "wait 10");
 			Assert.True(ChoiceBox.instance.IsBeingDisplayed);
 			Assert.False(Player.instance.PlayerControlled);
@@ -370,7 +370,7 @@ public class DialogQuestTests {
 			w.Run("axis -1 1 HORIZONTAL", "press INVENTORY", "wait 100");
 			Assert.True(message == null);
 
-			Enter("Garden", -1.2f, -2.5f);
+			Enter("Garden", -3.6f, -3f);
 			w.Run("axis 1 1 VERTICAL", "press INTERACT", "wait 10", "press INTERACT", "wait 40");
 			Assert.Contains("Poop toxicity Levels:", w.screen);
 			Assert.Contains("71%", w.screen);

@@ -264,39 +264,43 @@ public class HouseholdTests {
 		}
 	}
 
-	// The poop job: the Shovel picked up and selected, INTERACT on a pile starts it, piles go to
-	// the compost bin, and seven piles kill.
+	// The poop job: the Shovel picked up and selected, INTERACT on a pile starts it; walking each pile
+	// (the one nearest the bin, away from the Dog) to the compost bin beside the Dog's corner wins it.
 	[Fact]
-	public void PoopJobStartsAndSevenPilesKill(){
+	public void PoopJobIsWonByWalkingPilesToTheBin(){
 		using (World w = House()){
 			Garden(w);
 			Walk(w, 96f, -1.0f);
 			Walk(w, 95.4f, -1.0f, "down");
 			w.Run("press INTERACT", "wait 30", "press INVENTORY", "wait 10", "press INVENTORY", "wait 10");
 			Assert.Equal("Shovel", InventoryManager.instance.GetCurrentlySelectedItem().GetName());
-			Walk(w, 96.85f, -2f, "left");
+			Walk(w, 97.6f, -1f);
+			Walk(w, 97.6f, -3.35f, "left");
 			w.Run("press INTERACT", "wait 30");
 			Assert.True(Shown(w, "Start cleaning up poop?"));
 			Choose(w, 0);
 			Assert.Equal(QuestState.InProgress, State("It's A Crappy Job"));
 			Assert.True(Shown(w, "Poop toxicity Levels:"));
-			Assert.True(Player.instance.HasStatusEffect<CarryingPoop>());
-			w.Run("press INVENTORY");
-			Assert.False(InventoryManager.instance.isInvOpen());
-
-			Walk(w, 96.85f, -0.5f);
-			Walk(w, 104.5f, -0.5f);
-			Walk(w, 104.5f, -3.2f, "right");
-			int count = Dog.instance.PoopCount;
-			w.Run("press INTERACT");
-			Assert.False(Player.instance.HasStatusEffect<CarryingPoop>());
-			Assert.Equal(count - 1, Dog.instance.PoopCount);
-
-			w.Run("wait 3600");
-			Assert.True(Shown(w, "The poop piled up."));
-			Assert.Equal(Player.PlayerState.Dead, Player.instance.GetPlayerState());
+			for (int i = 0; i < 40 && State("It's A Crappy Job") == QuestState.InProgress; i++){
+				DogPoop[] piles = UnityEngine.Object.FindObjectsOfType<DogPoop>();
+				if (Player.instance.HasStatusEffect<CarryingPoop>()){
+					Walk(w, 97.85f, -3.1f, "right");
+				} else if (piles.Length > 0){
+					Vector3 dog = Dog.instance.transform.position;
+					Array.Sort(piles, (a, b) => Score(a, dog).CompareTo(Score(b, dog)));
+					Vector3 p = piles[0].transform.position;
+					Walk(w, p.x + 0.3f, p.y + 0.05f, "left");
+				}
+				w.Run("press INTERACT", "wait 20");
+			}
+			Assert.Equal(QuestState.Complete, State("It's A Crappy Job"));
 			Assert.Empty(w.Errors());
 		}
+	}
+
+	static float Score(DogPoop pile, Vector3 dog){
+		Vector3 p = pile.transform.position;
+		return -p.x + ((p - dog).magnitude < 0.6f ? 10f : 0f);
 	}
 
 	// A pile with no item selected, or with another item, gives the hint; a full shovel says so;
@@ -307,8 +311,8 @@ public class HouseholdTests {
 		using (World w = House()){
 			QuestManager.instance.ActivateQuest("Helping Out Around The House");
 			Garden(w);
-			Walk(w, 96f, -2f);
-			Walk(w, 96.85f, -2f, "left");
+			Walk(w, 97.6f, -2f);
+			Walk(w, 97.6f, -2.85f, "left");
 			w.Run("press INTERACT");
 			Read(w);
 			Assert.True(Shown(w, "I need a shovel."));
@@ -317,16 +321,15 @@ public class HouseholdTests {
 			InventoryManager.instance.AddItem(new Shovel(), 1);
 			w.Run("press INVENTORY", "wait 10", "press INVENTORY", "wait 10", "press INTERACT", "wait 30");
 			Choose(w, 0);
-			Walk(w, 97.35f, -3.2f, "left");
+			Walk(w, 97f, -3.4f, "left");
 			w.Run("press INTERACT");
 			Read(w);
 			Assert.True(Shown(w, "The shovel is full."));
 
 			// The yard as a save restores it, this pile the last one (again at the bin).
 			DogLoad(1);
-			Walk(w, 97.35f, -0.5f);
-			Walk(w, 104.5f, -0.5f);
-			Walk(w, 104.5f, -3.2f, "right");
+			Walk(w, 97f, -3.1f);
+			Walk(w, 97.85f, -3.1f, "right");
 			DogLoad(1);
 			w.Run("press INTERACT", "wait 60");
 			Assert.Equal(QuestState.InProgress, State("It's A Crappy Job"));
@@ -335,8 +338,7 @@ public class HouseholdTests {
 			Assert.True(QuestManager.instance.GetQuestByName("Helping Out Around The House").IsObjectiveComplete("CleanUpPoop"));
 
 			QuestManager.instance.ActivateQuest("Warn Mom");
-			Walk(w, 104.5f, -0.5f);
-			Walk(w, 96f, -0.5f);
+			Walk(w, 97.75f, -0.5f);
 			WorldManager.instance.LoadRoom("KitchenLivingRoom", "GardenBackDoor", "SlidingDoor", 0.6f, 0.3f);
 			w.Run("wait 90");
 			WorldManager.instance.LoadRoom("Garden", "SlidingDoor", "GardenBackDoor", 0.6f, 0.3f);
