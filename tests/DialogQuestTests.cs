@@ -213,8 +213,8 @@ public class DialogQuestTests {
 	public void AChoiceWrapsRoundRunsOnlyThePickedOptionAndHidesWhenThePlayerDies(){
 		using (World w = Awake()){
 			InventoryManager.instance.AddItem(new Shovel(), 1, true);
-			Enter("Garden", -3.6f, -3f);
-			w.Run("axis 1 1 VERTICAL", "press INTERACT", "wait 10");
+			Enter("Garden", -2.5f, -2.55f);
+			w.Run("axis -1 1 HORIZONTAL", "press INTERACT", "wait 10");
 			Assert.True(ChoiceBox.instance.IsBeingDisplayed);
 			Assert.False(Player.instance.PlayerControlled);
 			w.Run("axis 1 1 VERTICAL");
@@ -370,8 +370,8 @@ public class DialogQuestTests {
 			w.Run("axis -1 1 HORIZONTAL", "press INVENTORY", "wait 100");
 			Assert.True(message == null);
 
-			Enter("Garden", -3.6f, -3f);
-			w.Run("axis 1 1 VERTICAL", "press INTERACT", "wait 10", "press INTERACT", "wait 40");
+			Enter("Garden", -2.5f, -2.55f);
+			w.Run("axis -1 1 HORIZONTAL", "press INTERACT", "wait 10", "press INTERACT", "wait 40");
 			Assert.Contains("Poop toxicity Levels:", w.screen);
 			Assert.Contains("71%", w.screen);
 			Assert.Empty(w.Errors());

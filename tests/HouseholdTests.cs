@@ -265,7 +265,7 @@ public class HouseholdTests {
 	}
 
 	// The poop job: the Shovel picked up and selected, INTERACT on a pile starts it; walking each pile
-	// (the one nearest the bin, away from the Dog) to the compost bin beside the Dog's corner wins it.
+	// (the one nearest the bin first) from the Dog's run to the compost bin beside it wins it.
 	[Fact]
 	public void PoopJobIsWonByWalkingPilesToTheBin(){
 		using (World w = House()){
@@ -275,32 +275,29 @@ public class HouseholdTests {
 			w.Run("press INTERACT", "wait 30", "press INVENTORY", "wait 10", "press INVENTORY", "wait 10");
 			Assert.Equal("Shovel", InventoryManager.instance.GetCurrentlySelectedItem().GetName());
 			Walk(w, 97.6f, -1f);
-			Walk(w, 97.6f, -3.35f, "left");
+			Walk(w, 97.6f, -1.45f, "left");
 			w.Run("press INTERACT", "wait 30");
 			Assert.True(Shown(w, "Start cleaning up poop?"));
 			Choose(w, 0);
 			Assert.Equal(QuestState.InProgress, State("It's A Crappy Job"));
 			Assert.True(Shown(w, "Poop toxicity Levels:"));
-			for (int i = 0; i < 40 && State("It's A Crappy Job") == QuestState.InProgress; i++){
+			for (int i = 0; i < 60 && State("It's A Crappy Job") == QuestState.InProgress; i++){
 				DogPoop[] piles = UnityEngine.Object.FindObjectsOfType<DogPoop>();
+				Array.Sort(piles, (a, b) => Math.Abs(a.transform.position.y + 2.6f).CompareTo(Math.Abs(b.transform.position.y + 2.6f)));
 				if (Player.instance.HasStatusEffect<CarryingPoop>()){
-					Walk(w, 97.85f, -3.1f, "right");
+					Walk(w, 97.6f, Player.instance.transform.position.y);
+					Walk(w, 97.6f, -2.6f, "right");
 				} else if (piles.Length > 0){
-					Vector3 dog = Dog.instance.transform.position;
-					Array.Sort(piles, (a, b) => Score(a, dog).CompareTo(Score(b, dog)));
 					Vector3 p = piles[0].transform.position;
+					Walk(w, 97.6f, p.y + 0.05f);
 					Walk(w, p.x + 0.3f, p.y + 0.05f, "left");
 				}
-				w.Run("press INTERACT", "wait 20");
+				w.Run("press INTERACT");
+				Read(w);
 			}
 			Assert.Equal(QuestState.Complete, State("It's A Crappy Job"));
 			Assert.Empty(w.Errors());
 		}
-	}
-
-	static float Score(DogPoop pile, Vector3 dog){
-		Vector3 p = pile.transform.position;
-		return -p.x + ((p - dog).magnitude < 0.6f ? 10f : 0f);
 	}
 
 	// A pile with no item selected, or with another item, gives the hint; a full shovel says so;
@@ -311,8 +308,8 @@ public class HouseholdTests {
 		using (World w = House()){
 			QuestManager.instance.ActivateQuest("Helping Out Around The House");
 			Garden(w);
-			Walk(w, 97.6f, -2f);
-			Walk(w, 97.6f, -2.85f, "left");
+			Walk(w, 96f, -1f);
+			Walk(w, 97.6f, -1.45f, "left");
 			w.Run("press INTERACT");
 			Read(w);
 			Assert.True(Shown(w, "I need a shovel."));
@@ -321,15 +318,14 @@ public class HouseholdTests {
 			InventoryManager.instance.AddItem(new Shovel(), 1);
 			w.Run("press INVENTORY", "wait 10", "press INVENTORY", "wait 10", "press INTERACT", "wait 30");
 			Choose(w, 0);
-			Walk(w, 97f, -3.4f, "left");
+			Walk(w, 97.6f, -1.95f, "left");
 			w.Run("press INTERACT");
 			Read(w);
 			Assert.True(Shown(w, "The shovel is full."));
 
 			// The yard as a save restores it, this pile the last one (again at the bin).
 			DogLoad(1);
-			Walk(w, 97f, -3.1f);
-			Walk(w, 97.85f, -3.1f, "right");
+			Walk(w, 97.6f, -2.6f, "right");
 			DogLoad(1);
 			w.Run("press INTERACT", "wait 60");
 			Assert.Equal(QuestState.InProgress, State("It's A Crappy Job"));
@@ -338,7 +334,7 @@ public class HouseholdTests {
 			Assert.True(QuestManager.instance.GetQuestByName("Helping Out Around The House").IsObjectiveComplete("CleanUpPoop"));
 
 			QuestManager.instance.ActivateQuest("Warn Mom");
-			Walk(w, 97.75f, -0.5f);
+			Walk(w, 97.6f, -0.5f);
 			WorldManager.instance.LoadRoom("KitchenLivingRoom", "GardenBackDoor", "SlidingDoor", 0.6f, 0.3f);
 			w.Run("wait 90");
 			WorldManager.instance.LoadRoom("Garden", "SlidingDoor", "GardenBackDoor", 0.6f, 0.3f);

@@ -241,7 +241,7 @@ public static partial class Prefabs {
 	}
 
 	// Garden at (100, 0), inside 12 x 8: back door up-left into the kitchen, the treehouse ladder right,
-	// the fence (with the hole) along the top, the dog's corner down-left with the compost bin beside it.
+	// the fence (with the hole) along the top, the dog's corner down-left, its run with the compost bin beside it.
 	static void GardenRoom(GameObject zone){
 		GameObject r = NewRoom<Garden>(zone, "Garden", 100f, 6f, 4f);
 		CustomLightingManagerOutdoors light = Lighting<CustomLightingManagerOutdoors>(r);
@@ -259,15 +259,15 @@ public static partial class Prefabs {
 		Trigger(r, "SquirrelEventTrigger", 0f, 0f, 1f, 8f).AddComponent<SquirrelEventTrigger>();
 		Trigger(r, "LightningEventTrigger", -4f, 3f, 2.5f, 2f).AddComponent<LightningEventTrigger>();
 		Furn<DogHouse>(r, "DogHouse", -5f, -2.8f, 0.8f, 0.6f);
-		Trigger(r, "DogCrapZone", -3.3f, -3.2f, 1.6f, 1f);
+		Trigger(r, "DogCrapZone", -3f, -2.5f, 0.6f, 2.4f);
 		Furn<LargeTree>(r, "LargeTree", 1.5f, -2.8f, 1f, 0.6f);
 		Furn<MedTree>(r, "MedTree", 3.5f, -1.5f, 0.8f, 0.5f);
 		Furn<PineTree>(r, "PineTree", -5.2f, 1f, 0.6f, 0.5f);
 		PlaceNpc(r, "FenceHole", 2f, 3.8f);
 		PlaceNpc(r, "BBQ", -2f, 2f);
-		PlaceNpc(r, "CompostBin", -1.8f, -3.2f);
+		PlaceNpc(r, "CompostBin", -1.9f, -2.75f);
 		PlaceNpc(r, "LightningStrike", 2.25f, 0.5f);
-		float[] poops = { -4f, -3.4f, -3.6f, -2.8f, -3.3f, -3.5f, -2.9f, -2.9f, -2.6f, -3.4f };
+		float[] poops = { -2.9f, -3.5f, -2.9f, -3f, -2.9f, -2.5f, -2.9f, -2f, -2.9f, -1.5f };
 		for (int i = 0; i < poops.Length; i += 2){
 			PlaceNpc(r, "DogPoop", poops[i], poops[i + 1]);
 		}
