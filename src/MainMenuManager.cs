@@ -41,6 +41,7 @@ public class MainMenuManager : MonoBehaviour {
 		string path = Application.persistentDataPath + "/MSVdeathData.dat";
 		if (File.Exists(path)) {
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveBinder();
 			FileStream file = File.Open(path, FileMode.Open);
 			DeathData deathData = (DeathData)bf.Deserialize(file);
 			file.Close();

@@ -253,6 +253,7 @@ public class WorldManager : MonoBehaviour {
 	IEnumerator LoadDeathsRoutine(){
 		
 		BinaryFormatter bf = new BinaryFormatter();
+		bf.Binder = new SaveBinder();
 		FileStream file = File.Open(Application.persistentDataPath + "/MSVdeathData.dat", FileMode.Open);
 		DeathData deathData = (DeathData)bf.Deserialize(file);
 		PersistantStatsManager.instance.theStats.numberOfDeaths = deathData.numberOfDeaths;
@@ -264,6 +265,8 @@ public class WorldManager : MonoBehaviour {
 		
 		//create binary formatter
 		BinaryFormatter bf = new BinaryFormatter();
+		// only the save's own types may be built from the file
+		bf.Binder = new SaveBinder();
 		//open file
 		FileStream file = File.Open(Application.persistentDataPath + "/MSVworldData.dat", FileMode.Open);
 		//get data from the file

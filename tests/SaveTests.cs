@@ -175,6 +175,18 @@ public class SaveTests {
 		}
 	}
 
+	// A save file that holds an object of another of the game's types is refused, not built.
+	[Fact]
+	public void ContinueRefusesASaveOfAnotherType(){
+		using (World w = new World()){
+			using (FileStream file = File.Create(WorldFile(w))){
+				new BinaryFormatter().Serialize(file, new SpriteDimensions());
+			}
+			w.Run(Continue);
+			Assert.Contains(w.Errors(), l => l.StartsWith("SerializationException"));
+		}
+	}
+
 	[Fact]
 	public void SaveAndQuitWritesTheSaveAndEnds(){
 		using (World w = House()){
