@@ -381,7 +381,7 @@ public class WorldManager : MonoBehaviour {
 			for(int f = 0; f < furStats.Count; f++){
 			
 				// load from there
-				GameObject fobj = allFurnitures[furStats[f].name];
+				GameObject fobj = allFurnitures.ContainsKey(furStats[f].name) ? allFurnitures[furStats[f].name] : null;
 				
 				if(fobj != null){
 					
@@ -399,7 +399,7 @@ public class WorldManager : MonoBehaviour {
 			for(int f = 0; f < uniqueSaveableData.Count; f++){
 			
 				// load from there
-				GameObject fobj = allUniqueSaveable[uniqueSaveableData[f].name];
+				GameObject fobj = allUniqueSaveable.ContainsKey(uniqueSaveableData[f].name) ? allUniqueSaveable[uniqueSaveableData[f].name] : null;
 				
 				if(fobj != null){
 					

@@ -164,6 +164,26 @@ public class SaveTests {
 		}
 	}
 
+	// Saved furniture and one-off objects that the house no longer has are passed over.
+	[Fact]
+	public void ContinueLoadsASaveNamingObjectsTheHouseLacks(){
+		using (World w = House()){
+			WorldData data = Read<WorldData>(WorldFile(w));
+			data.roomDatas[0].furniture.Add(new FurnitureData("OldWardrobe", new FurnitureLoadPackage()));
+			data.roomDatas[0].uniqueSaveable.Add(new UniqueSaveableData("OldPoster", new UniqueSaveableLoadPackage()));
+			using (FileStream file = File.Create(WorldFile(w))){
+				new BinaryFormatter().Serialize(file, data);
+			}
+			w.Run(ToQuitPrompt);
+			w.Run("axis -1 1 VERTICAL", "press INTERACT", "wait 120");
+
+			w.Run(Continue);
+			Assert.Empty(w.Errors());
+			Assert.Equal("PlayerBedroom", WorldManager.instance.GetActiveZone().GetActiveRoom().GetRoomName());
+			Assert.True(Player.instance.PlayerControlled);
+		}
+	}
+
 	[Fact]
 	public void ContinueWithoutASaveStartsANewGame(){
 		using (World w = new World()){
