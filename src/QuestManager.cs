@@ -109,9 +109,9 @@ public class QuestManager
 
 	public void CompleteQuest(string questName)
 	{
-		// Skips unknown names and already completed quests, so a repeat call adds no stats or
-		// saves.
-		if (this.QuestBank.ContainsKey(questName) && this.QuestBank[questName].CurrState != QuestState.Complete)
+		// Skips unknown names and quests not in progress (not started, blocked or already
+		// completed), which Quest.CompleteQuest leaves as they are, so they add no stats or saves.
+		if (this.QuestBank.ContainsKey(questName) && this.QuestBank[questName].CurrState == QuestState.InProgress)
 		{
 			// These named quests do not count toward the quests-done stat.
 			if (questName != "Save Yourself" && questName != "Playing God" && questName != "It's A Crappy Job" && questName != "Stumbin' Up The Stairs")

@@ -163,6 +163,21 @@ public class ItemTests {
 		}
 	}
 
+	// Taken before Storage Wars has started, the bag completes no quest and counts none done.
+	[Fact]
+	public void TheBagTakenBeforeStorageWarsCountsNoQuestDone(){
+		using (World w = House()){
+			int done = PersistantStatsManager.instance.theStats.questsDone;
+			Enter(w, "TreeHouse", "TreeHouseHatch");
+			Walk(w, 121.3f, 0.2f);
+			w.Run("press INTERACT", "wait 30");
+			Assert.True(InventoryManager.instance.gotBag);
+			Assert.Equal(QuestState.NotStarted, State("Storage Wars"));
+			Assert.Equal(done, PersistantStatsManager.instance.theStats.questsDone);
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	[Fact]
 	public void SavingsGiveFundsOnlyTheFirstTime(){
 		using (World w = House()){
