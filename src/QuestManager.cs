@@ -153,7 +153,8 @@ public class QuestManager
 	{
 		// Unlike CompleteQuest, an unknown name throws KeyNotFoundException here.
 		this.QuestBank[name].SetQuestState(newState);
-		if (newState == QuestState.InProgress)
+		// Listed only while still in progress: items already held may have completed it above.
+		if (this.QuestBank[name].CurrState == QuestState.InProgress)
 		{
 			HudQuestList.instance.AddQuestToList(name, this.QuestBank[name].QuestType);
 		}

@@ -349,6 +349,25 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
+	public void AQuestThatHeldItemsCompleteOnActivationIsNotListed(){
+		string file = Path.Combine(Resources.root, "Quests", "CarryMeds.json");
+		File.WriteAllText(file, "{\"name\": \"Carry Meds\", \"Obj\": ["
+			+ "{\"tag\": \"Meds\", \"text\": \"Carry a medicine\", \"type\": \"dynamicCheck\", \"itemName\": \"Medicine\", \"itemCount\": \"1\"}]}");
+		try {
+			using (World w = Awake()){
+				InventoryManager.instance.AddItem(new Medicine(), 1, true);
+				QuestManager.instance.ActivateQuest("Carry Meds");
+				w.Run("wait 10");
+				Assert.Equal(QuestState.Complete, Q("Carry Meds").CurrState);
+				Assert.Null(Listed("Carry Meds"));
+				Assert.Empty(w.Errors());
+			}
+		} finally {
+			File.Delete(file);
+		}
+	}
+
+	[Fact]
 	public void KarmaRisesAndFadesTheSaveBlinksAndTheMiniGameTitleShows(){
 		using (World w = Awake()){
 			Assert.Contains("Saving Game...", w.screen);
