@@ -42,10 +42,10 @@ public class MainMenuManager : MonoBehaviour {
 		if (File.Exists(path)) {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveBinder();
-			FileStream file = File.Open(path, FileMode.Open);
-			DeathData deathData = (DeathData)bf.Deserialize(file);
-			file.Close();
-			PersistantStatsManager.instance.theStats.numberOfDeaths = deathData.numberOfDeaths;
+			using (FileStream file = File.Open(path, FileMode.Open)) {
+				DeathData deathData = (DeathData)bf.Deserialize(file);
+				PersistantStatsManager.instance.theStats.numberOfDeaths = deathData.numberOfDeaths;
+			}
 		}
 	}
 

@@ -254,10 +254,10 @@ public class WorldManager : MonoBehaviour {
 		
 		BinaryFormatter bf = new BinaryFormatter();
 		bf.Binder = new SaveBinder();
-		FileStream file = File.Open(Application.persistentDataPath + "/MSVdeathData.dat", FileMode.Open);
-		DeathData deathData = (DeathData)bf.Deserialize(file);
-		PersistantStatsManager.instance.theStats.numberOfDeaths = deathData.numberOfDeaths;
-		file.Close();
+		using(FileStream file = File.Open(Application.persistentDataPath + "/MSVdeathData.dat", FileMode.Open)){
+			DeathData deathData = (DeathData)bf.Deserialize(file);
+			PersistantStatsManager.instance.theStats.numberOfDeaths = deathData.numberOfDeaths;
+		}
 		yield return null;
 	}
 	
@@ -267,12 +267,12 @@ public class WorldManager : MonoBehaviour {
 		BinaryFormatter bf = new BinaryFormatter();
 		// only the save's own types may be built from the file
 		bf.Binder = new SaveBinder();
-		//open file
-		FileStream file = File.Open(Application.persistentDataPath + "/MSVworldData.dat", FileMode.Open);
-		//get data from the file
-		WorldData worldData = (WorldData)bf.Deserialize(file);
-		// close the file
-		file.Close();
+		//open file, closed at the end of the block even when reading it fails
+		WorldData worldData;
+		using(FileStream file = File.Open(Application.persistentDataPath + "/MSVworldData.dat", FileMode.Open)){
+			//get data from the file
+			worldData = (WorldData)bf.Deserialize(file);
+		}
 		
 		// Load the invisible overall level data
 		PersistantStatsManager.instance.theStats = worldData.theStats;
