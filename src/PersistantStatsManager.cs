@@ -81,7 +81,9 @@ public class PersistantStatsManager : MonoBehaviour {
       }
     }
 
-    if (theStats.medicationLevel == 48 && once1) {
+    // Hitting 49 re-arms the early warning, so it fires once at 48 each time the level falls
+    // there.
+    if (theStats.medicationLevel == 49 && once1) {
       once1 = false;
     }
 
