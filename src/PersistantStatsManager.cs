@@ -57,9 +57,9 @@ public class PersistantStatsManager : MonoBehaviour {
   public void AddMedication (int amount) {
     theStats.medicationLevel += amount;
 
-    // The headache level is taken before the clamp below, so it sees the raw sum. In range, 100
-    // gives 0, 0 gives 1 and 75 gives 0.25.
-    float val = theStats.medicationLevel;
+    // The headache level is taken from the sum clamped as below, so it stays in 0..1: 100 gives
+    // 0, 0 gives 1 and 75 gives 0.25.
+    float val = Mathf.Clamp(theStats.medicationLevel, 0, 100);
     HeadacheControl.instance.HeadacheLevel = ExtensionMethods.Remap(val, 100f, 0f, 0f, 1f);
 
     if (theStats.medicationLevel < 0) {
