@@ -156,12 +156,13 @@ public class ChoiceBox : MonoBehaviour
 			Player.instance.PlayerControlled = true;
 		}
 		
+		// Hidden before the callback, so a callback may show a follow-up choice.
+		Hide ();
+		
 		if (activeOptions[selectedChoice].callback != null)
 		{
 			activeOptions[selectedChoice].callback();
 		}
-		
-		Hide ();
 	}
 	
 	private void Hide ()

@@ -235,6 +235,22 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
+	public void AnOptionMayAskAFollowUpChoice(){
+		using (World w = Awake()){
+			bool picked = false;
+			ChoiceBox.instance.DisplayChoice("Sure?", new ChoiceBox.ChoiceOption[] { new ChoiceBox.ChoiceOption("Yes", () =>
+				ChoiceBox.instance.DisplayChoice("Really sure?", new ChoiceBox.ChoiceOption[] { new ChoiceBox.ChoiceOption("Yes", () => picked = true) }, true)) }, true);
+			w.Run("wait 10", "press INTERACT", "wait 10");
+			Assert.True(ChoiceBox.instance.IsBeingDisplayed);
+			Assert.Contains("Really sure?", w.screen);
+			w.Run("press INTERACT", "wait 10");
+			Assert.True(picked);
+			Assert.True(Player.instance.PlayerControlled);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void TheMorningQuestIsListedTickedAndFollowedAndTheQuestLogOpensAndCloses(){
 		using (World w = Awake()){
 			foreach (string line in new string[] { "Morning Excercise", "Run for a bit", "Jump three times", "Defend", "Dodge while defending", "Saving Game..." }){
