@@ -342,8 +342,8 @@ public class DialogManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Types one page a character at a time until done, then waits for INTERACT, or after 1.5 s
-	/// closes itself when selfClose is set.
+	/// Types one page a character at a time until done, then waits for INTERACT, or when selfClose
+	/// is set turns the page after 1.5 s, closing itself after the last.
 	/// </summary>
 	IEnumerator FillText(string textToDisplay, bool selfClose)
 	{
@@ -409,6 +409,14 @@ public class DialogManager : MonoBehaviour
 				if (selfClose == true)
 				{
 					yield return new WaitForSeconds(1.5f);
+					// A page before the last turns to the next, as INTERACT turns a waiting page, and
+					// that page closes itself in turn.
+					if (currentConversation != null && currentState == dialogStates.WAITING && indexOfCurrentTextLine < currentConversation.Count - 1)
+					{
+						indexOfCurrentTextLine += 1;
+						StartCoroutine(FillText(currentConversation[indexOfCurrentTextLine].theText, true));
+						yield break;
+					}
 					FinishDialog();
 				}
 				break;

@@ -180,6 +180,19 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
+	public void ASelfClosingDialogShowsEachPageBeforeItCloses(){
+		using (World w = Awake()){
+			DialogManager.instance.DisplayDialog("shoesRoom", new Actor[] { Player.instance }, true);
+			w.Run("wait 300");
+			Assert.Contains("I can't go out barefoot.", w.screen);
+			Assert.Contains("Where are my trainers?", w.screen);
+			w.Run("wait 120");
+			Assert.False(DialogManager.instance.isDialogBeingShown);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void MomsOfferIsAChoiceWhosePickedOptionRuns(){
 		using (World w = Awake()){
 			Enter("KitchenLivingRoom", -1.2f, 0.95f);
