@@ -34,7 +34,11 @@ public class ButtonSelector : MonoBehaviour
 	{
 		// Down or right selects the next button and wraps from the last to the first. Digital
 		// presses act on the frame they go down. Analog input acts past 0.8 while axisOnce is
-		// false.
+		// false; it clears once both axes are back inside 0.8.
+		if (axisOnce && Input.GetAxis("HORIZONTAL") >= -0.8f && Input.GetAxis("HORIZONTAL") <= 0.8f && Input.GetAxis("VERTICAL") >= -0.8f && Input.GetAxis("VERTICAL") <= 0.8f)
+		{
+			axisOnce = false;
+		}
 		if ((Input.GetButtonDown("VERTICAL") && Input.GetAxisRaw("VERTICAL") < 0f) || (Input.GetButtonDown("HORIZONTAL") && Input.GetAxisRaw("HORIZONTAL") > 0f) || (Input.GetAxis("VERTICAL") < -0.8f && !axisOnce) || (Input.GetAxis("HORIZONTAL") > 0.8f && !axisOnce))
 		{
 			axisOnce = true;

@@ -34,6 +34,16 @@ public class MenuTests {
 		}
 	}
 
+	// With VERTICAL kept down as a button there are no press edges: only the stick's tilt past 0.8
+	// moves the selection, once for each tilt.
+	[Fact]
+	public void EachTiltOfTheStickMovesTheSelectionOnce(){
+		using (World w = new World()){
+			w.Run("wait 30", "down VERTICAL", "wait 1", "axis -1 5 VERTICAL", "axis -1 5 VERTICAL", "up VERTICAL");
+			Assert.Equal("> Controls", w.screen[w.screen.Count - 1]);
+		}
+	}
+
 	[Fact]
 	public void QuitEndsTheProgram(){
 		using (World w = new World()){
