@@ -32,7 +32,11 @@ public class ButtonSelectorStats : MonoBehaviour
 	private void Update()
 	{
 		// Down selects the next button and wraps to the first. An analog tilt past 0.8 counts only
-		// while axisOnce is false.
+		// while axisOnce is false; it clears once the stick is back inside 0.8.
+		if (axisOnce && Input.GetAxis("VERTICAL") >= -0.8f && Input.GetAxis("VERTICAL") <= 0.8f)
+		{
+			axisOnce = false;
+		}
 		if ((Input.GetButtonDown("VERTICAL") && Input.GetAxisRaw("VERTICAL") < 0f) || (Input.GetAxis("VERTICAL") < -0.8f && !axisOnce))
 		{
 			axisOnce = true;

@@ -136,6 +136,15 @@ public class OptionsStatsTests {
 		}
 	}
 
+	// VERTICAL kept down as a button: only the stick's tilt moves the selection, once a tilt.
+	[Fact]
+	public void EachTiltOfTheStickMovesTheOptionsSelectionOnce(){
+		using (World w = Awake()){
+			w.Run("press OPTIONS SCREEN", "wait 40", "down VERTICAL", "wait 1", "axis -1 5 VERTICAL", "axis -1 5 VERTICAL", "up VERTICAL");
+			Assert.Equal("> Text Speed", w.screen[w.screen.Count - 1]);
+		}
+	}
+
 	// ---- 2. Controls screen
 
 	[Fact]
