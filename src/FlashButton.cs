@@ -37,7 +37,10 @@ public class FlashButton : MonoBehaviour
 		{
 			the2DSprite.color = new Color((120f + (Mathf.Sin(Time.time * 4f) * 40f))/255f, (90f + (Mathf.Sin(Time.time * 4f) * 40f))/255f, (90f + (Mathf.Sin(Time.time * 4f) * 40f))/255f, 1f);
 
-			theSpriteText.color = new Color((175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, (175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, (175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, 1f);
+			if (theSpriteText != null)
+			{
+				theSpriteText.color = new Color((175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, (175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, (175f + (Mathf.Sin(Time.time * 4f) * 80f))/255f, 1f);
+			}
 		
 		}
 	}
