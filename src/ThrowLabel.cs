@@ -44,8 +44,9 @@ public class ThrowLabel : MonoBehaviour {
 		// Setup settings per platform
 		switch (RunningPlatformManager.CURRENT)
 		{
-			// STEAM needs no extra setup here. The other platforms only log a reminder.
+			// The desktop platform lays the prompt out. The others only log a reminder.
 			case RunningPlatformManager.platforms.STEAM:
+				SetUpPCSettings();
 				break;
 				
 			case RunningPlatformManager.platforms.ANDROID:
