@@ -8,12 +8,15 @@ public class MiniGameInfoText : MonoBehaviour
     protected UILabel miniGameInfoLabel;
 
     /// <summary>
-    /// Runs on every enable, so each re-enable adds another child label.
+    /// Runs on every enable, but only the first adds the child label.
     /// </summary>
     void OnEnable()
     {
         string theName = gameObject.name;
-        Init(theName);
+        if (miniGameInfoLabel == null)
+        {
+            Init(theName);
+        }
     }
 
     public virtual void Init(string theName)

@@ -10,7 +10,10 @@ public class PlayerTipsText : MonoBehaviour
     void OnEnable()
     {
         string theName = gameObject.name;
-        Init(theName);
+        if (playerTipsLabel == null)
+        {
+            Init(theName);
+        }
     }
 
     public virtual void Init(string theName)
