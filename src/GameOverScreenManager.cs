@@ -77,11 +77,16 @@ public class GameOverScreenManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clicks don't check once, so a click during a pending reload starts another fade and load.
+	/// Clicks check once as the presses in Update do, so a click during a pending reload starts
+	/// nothing.
 	/// </summary>
 	private void OnClick()
 	{
-		StartCoroutine(loadSceneOnce());
+		if (!once)
+		{
+			once = true;
+			StartCoroutine(loadSceneOnce());
+		}
 	}
 	
 	System.Collections.IEnumerator loadSceneOnce()
