@@ -180,6 +180,19 @@ public class DialogQuestTests {
 	}
 
 	[Fact]
+	public void ASelfClosingDialogShowsEachPageBeforeItCloses(){
+		using (World w = Awake()){
+			DialogManager.instance.DisplayDialog("shoesRoom", new Actor[] { Player.instance }, true);
+			w.Run("wait 300");
+			Assert.Contains("I can't go out barefoot.", w.screen);
+			Assert.Contains("Where are my trainers?", w.screen);
+			w.Run("wait 120");
+			Assert.False(DialogManager.instance.isDialogBeingShown);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void MomsOfferIsAChoiceWhosePickedOptionRuns(){
 		using (World w = Awake()){
 			Enter("KitchenLivingRoom", -1.2f, 0.95f);
@@ -230,6 +243,22 @@ public class DialogQuestTests {
 			w.Run("wait 2");
 			Assert.False(ChoiceBox.instance.IsBeingDisplayed);
 			Assert.Equal(QuestState.Inactive, Q("It's A Crappy Job").CurrState);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void AnOptionMayAskAFollowUpChoice(){
+		using (World w = Awake()){
+			bool picked = false;
+			ChoiceBox.instance.DisplayChoice("Sure?", new ChoiceBox.ChoiceOption[] { new ChoiceBox.ChoiceOption("Yes", () =>
+				ChoiceBox.instance.DisplayChoice("Really sure?", new ChoiceBox.ChoiceOption[] { new ChoiceBox.ChoiceOption("Yes", () => picked = true) }, true)) }, true);
+			w.Run("wait 10", "press INTERACT", "wait 10");
+			Assert.True(ChoiceBox.instance.IsBeingDisplayed);
+			Assert.Contains("Really sure?", w.screen);
+			w.Run("press INTERACT", "wait 10");
+			Assert.True(picked);
+			Assert.True(Player.instance.PlayerControlled);
 			Assert.Empty(w.Errors());
 		}
 	}
