@@ -74,7 +74,9 @@ public class DayNightManager : MonoBehaviour
 		
 		if( newValue )
 		{
-			// Restarts the same enumerator object that Start created, not a new one.
+			// A fresh cycle replaces the running or ended one, so one coroutine drives the time.
+			StopCoroutine( DayCycleCoroutine );
+			DayCycleCoroutine = PerTick();
 			StartCoroutine( DayCycleCoroutine );
 		}
 		else

@@ -246,6 +246,21 @@ public class OptionsStatsTests {
 		}
 	}
 
+	// Time switched on after its cycle ended, or again while it runs, goes at its own pace.
+	[Fact]
+	public void TimeSwitchedOnAgainRunsAtItsPace(){
+		using (World w = Awake()){
+			DayNightManager.instance.isTimeProgressing = false;
+			w.Run("wait 6");
+			DayNightManager.instance.SetIsTimeProgressing(true);
+			DayNightManager.instance.SetIsTimeProgressing(true);
+			DayNightManager.instance.SetTimeOfDay(0.2f);
+			w.Run("wait 600");
+			Assert.Equal(0.2f + 10f / 60f, Time(), 2);
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	// Past 1 the day starts again at midnight, and every kind of lighting manager tints by it.
 	[Fact]
 	public void DayWrapsToMidnightInEveryRoom(){
