@@ -151,6 +151,8 @@ public class GameCamera : MonoBehaviour
 		if (WorldManager.instance.CanTransition() && !freeCam)
 		{
 			Vector3 result = theCamera.WorldToViewportPoint(Player.instance.GetColliderCenterWorldPosition());
+			// The viewport z is the player's distance from the camera, not a push; the camera keeps its depth.
+			result.z = 0f;
 			
 			if (result.x < edgePercentageLeft)
 			{

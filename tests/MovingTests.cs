@@ -94,6 +94,19 @@ public class MovingTests {
 		}
 	}
 
+	// A camera set back from the player follows him across the room at its own depth.
+	[Fact]
+	public void TheCameraFollowsThePlayerAtItsOwnDepth(){
+		using (World w = InHouse()){
+			Vector3 cam = GameCamera.instance.transform.position;
+			GameCamera.instance.SetCameraPosition(new Vector3(cam.x, cam.y, -10f));
+			w.Run("axis -1 60 HORIZONTAL");
+			Assert.Equal(-10f, GameCamera.instance.transform.position.z);
+			Assert.True(GameCamera.instance.transform.position.x < cam.x);
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	[Fact]
 	public void TheBedroomDoorStaysShutUntilTyingTheKnotWithHints(){
 		using (World w = InHouse()){
