@@ -98,6 +98,10 @@ public class SpriteFlicker : MonoBehaviour
 	/// </summary>
 	void OnDisable ()
 	{
+		// A burst cut short here ends hidden, so the timer runs again when the object is back.
+		isFlashing = false;
+		GetComponent<Renderer>().enabled = false;
+
 		theCustomLightingManager.blendColor = (Color32)Color.white;
 
 		if (!lockerScript.lightSwitch)

@@ -306,6 +306,26 @@ public class OptionsStatsTests {
 		}
 	}
 
+	// The entity's flicker, cut short mid-flash by a cutscene, is hidden and flickers again after it.
+	[Fact]
+	public void TheEntityFlickersAgainAfterACutsceneCutsItShort(){
+		using (World w = Awake()){
+			Renderer entity = GameObject.Find("TheEntityFlicker").GetComponent<Renderer>();
+			for (int i = 0; i < 300 && !entity.enabled; i++){
+				w.Run("wait 1");
+			}
+			GamePanel.instance.PlayCinematic("ScalesCinematic", null);
+			w.Run("wait 60", "press JUMP/ACTION", "wait 40");
+			Assert.True(WorldManager.instance.gameObject.activeInHierarchy);
+			Assert.False(entity.enabled);
+			for (int i = 0; i < 300 && !entity.enabled; i++){
+				w.Run("wait 1");
+			}
+			Assert.True(entity.enabled);
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	// ---- 5. Medication
 
 	[Fact]
