@@ -18,7 +18,7 @@ public class CloudScroller : MonoBehaviour {
 	/// </summary>
 	public void Init()
 	{
-		startPosition = transform.position;
+		startPosition = transform.localPosition;
 	}
 
 	void Update () 
