@@ -255,6 +255,21 @@ public class OptionsStatsTests {
 		}
 	}
 
+	// Time switched on after its cycle ended, or again while it runs, goes at its own pace.
+	[Fact]
+	public void TimeSwitchedOnAgainRunsAtItsPace(){
+		using (World w = Awake()){
+			DayNightManager.instance.isTimeProgressing = false;
+			w.Run("wait 6");
+			DayNightManager.instance.SetIsTimeProgressing(true);
+			DayNightManager.instance.SetIsTimeProgressing(true);
+			DayNightManager.instance.SetTimeOfDay(0.2f);
+			w.Run("wait 600");
+			Assert.Equal(0.2f + 10f / 60f, Time(), 2);
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	// Past 1 the day starts again at midnight, and every kind of lighting manager tints by it.
 	[Fact]
 	public void DayWrapsToMidnightInEveryRoom(){
@@ -296,6 +311,26 @@ public class OptionsStatsTests {
 			Assert.Contains("+1 Karma \"Lights Out\"", w.screen);
 			w.Run("press INTERACT", "press INTERACT");
 			Assert.Equal(karma + 1, PersistantStatsManager.instance.theStats.karmaPoints);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	// The entity's flicker, cut short mid-flash by a cutscene, is hidden and flickers again after it.
+	[Fact]
+	public void TheEntityFlickersAgainAfterACutsceneCutsItShort(){
+		using (World w = Awake()){
+			Renderer entity = GameObject.Find("TheEntityFlicker").GetComponent<Renderer>();
+			for (int i = 0; i < 300 && !entity.enabled; i++){
+				w.Run("wait 1");
+			}
+			GamePanel.instance.PlayCinematic("ScalesCinematic", null);
+			w.Run("wait 60", "press JUMP/ACTION", "wait 40");
+			Assert.True(WorldManager.instance.gameObject.activeInHierarchy);
+			Assert.False(entity.enabled);
+			for (int i = 0; i < 300 && !entity.enabled; i++){
+				w.Run("wait 1");
+			}
+			Assert.True(entity.enabled);
 			Assert.Empty(w.Errors());
 		}
 	}
