@@ -203,10 +203,16 @@ public class PlaneDreamMiniGame : MiniGame {
 	}
 
 	/// <summary>
-	/// Waits 5 s, fades for 1 s, then calls GameLose.
+	/// Waits 5 s, fades for 1 s, then calls GameLose; once the player has died, later calls do
+	/// nothing.
 	/// </summary>
 	public void GameOverAnimation() {
 	
+		if (DreamPlayer.instance.PlayerDied) {
+
+			return;
+		}
+
 		DreamPlayer.instance.PlayerDied = true;
 		DreamPlayer.instance.DreamPlayerControlled = false;
 		StartCoroutine (DelayLoseGame ());
@@ -290,8 +296,7 @@ public class PlaneDreamMiniGame : MiniGame {
 
 			Destroy (theEgo.gameObject);
 
-			// Uses >= so egos hitting after the 16th call GameOverAnimation again, starting
-			// another DelayLoseGame.
+			// Egos hitting after the 16th call GameOverAnimation again, which then does nothing.
 			if (deadEgos >= 16) {
 			
 				GameOverAnimation ();

@@ -212,6 +212,11 @@ public class StartTests {
 			DropEgo(below);
 			w.Run("wait 2");
 			Assert.True(DreamPlayer.instance.PlayerDied);
+			// A later ego does not start the fade to black over again: 5.8 s on it is nearly dark.
+			w.Run("wait 30");
+			DropEgo(below);
+			w.Run("wait 316");
+			Assert.True(MainUiCamera.instance.transform.Find("BlackSprite").GetComponent<SpriteRenderer>().color.a > 0.5f);
 			Assert.True(Until(w, () => Q("Wake Up").CurrState == QuestState.InProgress, 10));
 			Assert.True(PersistantStatsManager.instance.theStats.wrongSideOfBed);
 			Assert.Empty(w.Errors());
