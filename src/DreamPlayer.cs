@@ -133,6 +133,7 @@ public class DreamPlayer : MonoBehaviour {
         // With no egos attached, hits are handled in the else branch and also stun the player
         // briefly.
         if(connectedEgos.Count > 0 && !playerWon){
+            connectedEgos[0].Detatch();
             DetatchEgo(connectedEgos[0]);
             if(chances > 0){
                 invunerable = true;
@@ -172,6 +173,7 @@ public class DreamPlayer : MonoBehaviour {
     /// </summary>
     public void HitByFire(){
         if(connectedEgos.Count > 0 && !playerWon){
+            connectedEgos[0].Detatch();
             DetatchEgo(connectedEgos[0]);
             invunerable = true;
             Invoke("MakeVunerable", 0.25f);

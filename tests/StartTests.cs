@@ -174,8 +174,9 @@ public class StartTests {
 			w.NewGame();
 			w.Run("wait 150");
 			DreamPlayer player = DreamPlayer.instance;
+			FallingEgo[] egos = new FallingEgo[10];
 			for (int i = 0; i < 10; i++){
-				DropEgo(player.transform.position);
+				egos[i] = DropEgo(player.transform.position);
 				w.Run("wait 10");
 			}
 			w.Run("wait 60");
@@ -183,10 +184,13 @@ public class StartTests {
 			Assert.True(Q("Save Yourself").IsObjectiveComplete("RescueEgos"));
 
 			DreamDebris debris = Object.Instantiate(Object.FindObjectOfType<DreamPlane>().debrisPrefabs[0]).GetComponent<DreamDebris>();
-			debris.transform.position = player.transform.position;
+			// Beside the boy, clear of the egos trailing behind him.
+			debris.transform.position = player.transform.position + new Vector3(0.3f, 0.3f, 0f);
 			debris.Init(Vector3.zero);
 			w.Run("wait 2");
 			Assert.Equal(0, player.GetConnectedEgoCount());
+			// The front ego is let go with the rest, not left on its joint.
+			Assert.All(egos, e => Assert.Equal(FallingEgo.EgoState.Falling, e.CurrState));
 			Assert.False(Q("Save Yourself").IsObjectiveComplete("RescueEgos"));
 			Assert.False(player.PlayerDied);
 
