@@ -158,22 +158,26 @@ public class EatingNPC : PathingNPC
 		if(x <= 45 || x >= 315)
 		{
 			newDir = 0;
-			theRenderer.transform.localScale = new Vector3(1, 1, 1);
+			if(theRenderer != null)
+				theRenderer.transform.localScale = new Vector3(1, 1, 1);
 		}  //UP
 		else if(x > 45 && x < 135)
 		{
 			newDir = 1;
-			theRenderer.transform.localScale = new Vector3(1, 1, 1);
+			if(theRenderer != null)
+				theRenderer.transform.localScale = new Vector3(1, 1, 1);
 		}  //LEFT
 		else if(x >= 135 && x <= 225)
 		{
 			newDir = 2;
-			theRenderer.transform.localScale = new Vector3(-1, 1, 1);
+			if(theRenderer != null)
+				theRenderer.transform.localScale = new Vector3(-1, 1, 1);
 		} //DOWN
 		else
 		{
 			newDir = 3;
-			theRenderer.transform.localScale = new Vector3(1, 1, 1);
+			if(theRenderer != null)
+				theRenderer.transform.localScale = new Vector3(1, 1, 1);
 		}
 
 		if(theAnimator != null)

@@ -283,7 +283,10 @@ public class NPC : Actor
 		
 		theTransform.position = enteringDoorFarEdge;
 		
+		if(theRenderer != null)
 		theRenderer.enabled = true;
+		else if(theDeformerRenderer != null)
+		theDeformerRenderer.meshRender.enabled = true;
 		this.gameObject.SetActive(true);
 		transitioningToNewRoom = false;
 		// RoomAwake restarts the targeting stopped in TransitionToNewRoom.
