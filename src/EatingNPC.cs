@@ -100,6 +100,7 @@ public class EatingNPC : PathingNPC
 		if (currTarget != null && currTarget.name != "Player")
 		{
             StopTargetingCheck();
+			delta = ((ItemNPC)currTarget).GetColliderCenterWorldPosition() - GetColliderCenterWorldPosition();
 			EatFood();
 
 			if (((ItemNPC)currTarget).itemName.Contains("Antidote"))
@@ -110,7 +111,6 @@ public class EatingNPC : PathingNPC
 			{
 				isPoison = true;
 			}
-			delta = ((ItemNPC)currTarget).GetColliderCenterWorldPosition() - GetColliderCenterWorldPosition();
 
 			NPC[] allNPCs = NPCManager.instance.GetAllNPCsInRoom(currentRoom.GetRoomName());
 
