@@ -213,8 +213,7 @@ public class FenceHole : NPC
         squirrelRenderer.transform.DOMove(squirrelRenderer.transform.position + delta, moveTime)
             .SetEase(Ease.Linear)
             .OnUpdate(CalculateBagPos)
-            .OnStart(CalculateBagPos)
-            .OnStart(ShowBag);
+            .OnStart(() => { CalculateBagPos(); ShowBag(); });
 
         if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y))
         {
