@@ -197,13 +197,14 @@ public class Room : MonoBehaviour
             minFurnitureY = roomFurniture[0].GetTransform().position.y;
             maxFurnitureY = roomFurniture[roomFurniture.Length - 1].GetTransform().position.y;
             // The range is padded by 10% so the lerp fraction stays below 1 inside the furniture
-            // span. If there is one item or all share the same y, the range is 0 and the divisions
-            // in LateUpdate divide by zero.
-            furnitureYRange = (maxFurnitureY - minFurnitureY) * 1.1f;
+            // span. If there is one item or all share the same y, it is kept just above 0, so that
+            // an object level with the player sorts next to him and any other at the full offset.
+            furnitureYRange = Mathf.Max((maxFurnitureY - minFurnitureY) * 1.1f, Mathf.Epsilon);
         }
         else
         {
             roomFurniture = allUnsortedFurni;
+            furnitureYRange = Mathf.Epsilon;
         }
     }
 
