@@ -125,7 +125,7 @@ public class Door : Furniture
 			if (OpenIn)
 			{
 				theAnimator.Play("DoorOpenedIn");
-				if(ConnectingDoor != "SlidingDoor" && ConnectingDoor != "TreeHouseLadder")
+				if(ConnectingDoor != "SlidingDoor" && ConnectingDoor != "TreeHouseLadder" && ConnectingRoom != "TreeHouse")
 				{
 					FMODUnity.RuntimeManager.PlayOneShot("event:/PlayerHouse/DoorOpen", this.transform.position);
 				}else if(ConnectingDoor == "SlidingDoor")
