@@ -240,9 +240,14 @@ public class NeighbourhoodCinematic : Cinematic {
 
 	void Update()
 	{
-		// A skip ends early but does not kill the sequence or stop the coroutine started in Play.
+		// A skip ends early and kills the sequence; the coroutine started in Play ends with the
+		// object.
 		if(UnityEngine.Input.GetButtonDown("JUMP/ACTION") || UnityEngine.Input.GetButtonDown("INTERACT"))
 		{
+			if(neighbourhoodSequence != null)
+			{
+				neighbourhoodSequence.Kill();
+			}
 			CinematicComplete();
 		}
 	}

@@ -205,12 +205,15 @@ public class PlaneDreamCinematic : Cinematic {
     }
 
     /// <summary>
-    /// Jump/action or interact skips the cinematic; each press calls CinematicComplete again, with
-    /// no guard.
+    /// Jump/action or interact skips the cinematic and kills the sequence; each press calls
+    /// CinematicComplete again, with no guard.
     /// </summary>
     void Update()
     {
         if (Input.GetButtonDown("JUMP/ACTION") || Input.GetButtonDown("INTERACT")){
+            if (dreamSequence != null){
+                dreamSequence.Kill();
+            }
             CinematicComplete();
         }
     }
