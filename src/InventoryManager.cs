@@ -804,8 +804,11 @@ public class InventoryManager : MonoBehaviour {
             RemoveItem(item1, itemSelectedToCombineIndex);
             RemoveItem(item2, currentSelectedIndex);
 
-            //Add the combined item to the player's inventory
-            AddItem(combination, 1);
+            //Add the combined item to the player's inventory, or give the ingredients back if it is refused
+            if (!AddItem(combination, 1)) {
+                AddItem(item1, 1, false);
+                AddItem(item2, 1, false);
+            }
         }
 
         ResetCombineValues();

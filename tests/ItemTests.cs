@@ -455,6 +455,22 @@ public class ItemTests {
 	}
 
 	[Fact]
+	public void ACombinationThatDoesNotFitGivesTheIngredientsBack(){
+		using (World w = House()){
+			Add("Apple", 2);
+			Add("Poison", 2);
+			Add("Walkman");
+			Add("Fish");
+			w.Run("press INVENTORY", "wait 5", "press COMBINE ITEM", "axis 1 1 HORIZONTAL", "press COMBINE ITEM", "wait 60");
+			Assert.Contains("My hands are full.", w.screen);
+			Assert.Equal(0, Held("ApplePoison"));
+			Assert.Equal(2, Held("Apple"));
+			Assert.Equal(2, Held("Poison"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void CombiningSaysWhatWentWrong(){
 		using (World w = House()){
 			Add("Walkman");
