@@ -40,8 +40,8 @@ public class KitchenSink : MultiStateFurniture
         if (itemCount > 0)
         {
             Banana banana = new Banana();
-            InventoryManager.instance.AddItem(banana, 1, true);
-            itemCount -= 1;
+            if (InventoryManager.instance.AddItem(banana, 1, true))
+                itemCount -= 1;
         }
         else
         {

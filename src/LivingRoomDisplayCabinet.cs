@@ -51,8 +51,8 @@ public class LivingRoomDisplayCabinet : MultiStateFurniture
         if (itemCount > 0)
         {
             Poison addPoison = new Poison();
-            InventoryManager.instance.AddItem(addPoison, 1, true);
-            itemCount--;
+            if (InventoryManager.instance.AddItem(addPoison, 1, true))
+                itemCount--;
         }
         else
         {

@@ -104,8 +104,8 @@ public class MultiStateDraggable : MultiStateFurniture
         {
             QuestManager.instance.CompleteObjective("Tying The Knot", "GetTrainers");
             Trainers addTrainers = new Trainers();
-            InventoryManager.instance.AddItem(addTrainers, 1, true);
-            dontHave = false;
+            if (InventoryManager.instance.AddItem(addTrainers, 1, true))
+                dontHave = false;
         }
 
         //Open

@@ -48,8 +48,8 @@ public class ParentsVanity : MultiStateFurniture
         if (itemCount > 0)
         {
             Batteries addBatteries = new Batteries();
-            InventoryManager.instance.AddItem(addBatteries, 1, true);
-            itemCount--;
+            if (InventoryManager.instance.AddItem(addBatteries, 1, true))
+                itemCount--;
         }
         else
         {

@@ -33,8 +33,8 @@ public class PlayersDrawers : MultiStateFurniture
         if (dontHave1)
         {
             ThermalVest addedItem = new ThermalVest();
-            InventoryManager.instance.AddItem(addedItem, 1);
-            dontHave1 = false;
+            if (InventoryManager.instance.AddItem(addedItem, 1))
+                dontHave1 = false;
         }
 
         GoToState(1);

@@ -49,8 +49,8 @@ public class Toolbox : MultiStateFurniture
 		// Adds an item in inventory
 		if (itemCount > 0){
 			Antidote antidote = new Antidote();
-			InventoryManager.instance.AddItem(antidote, 1, true);
-			itemCount -= 1;
+			if (InventoryManager.instance.AddItem(antidote, 1, true))
+				itemCount -= 1;
 		}else{
 			itemCount = 0;
 		}

@@ -237,6 +237,23 @@ public class ItemTests {
 	}
 
 	[Fact]
+	public void TheSinkKeepsTheBananaThatFullHandsRefuse(){
+		using (World w = House()){
+			foreach (string item in new[] { "Apple", "Fish", "Walkman", "Beer" }){
+				Add(item);
+			}
+			Find<Furniture>("KitchenSink").InteractWith();
+			CloseDialog(w);
+			InventoryManager.instance.RemoveItem("Beer");
+			for (int i = 0; i < 4; i++){
+				Find<Furniture>("KitchenSink").InteractWith();
+			}
+			Assert.Equal(3, Held("Banana"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void TheLeavingPapersStayHiddenUntilLeavingTheNest(){
 		using (World w = House()){
 			string[] furniture = { "CoatRack", "KitchenTable", "ParentsBedsideLockerLeft" };
