@@ -1359,8 +1359,6 @@ public class Player : Actor
 					if(allEquipments[i] != null && allEquipments[i].GetEquipType() == EquipableItem.TypeOfEquipment.FEET)
 					{
 						UpdateShoeSkin(allEquipments[i].GetName());
-						// Only a shoe switches back to the default controller here. Without shoes,
-						// a controller set earlier stays as it is.
 						theAnimator.runtimeAnimatorController = playerController;
 						gotShoe = true;
 					}
@@ -1370,6 +1368,7 @@ public class Player : Actor
 				if(!gotShoe)
 				{
 					reskinAnimation.spriteSheetName = hasBackpack ? "BarefootBagOn" : "Barefoot";
+					theAnimator.runtimeAnimatorController = playerController;
 				}
 			}
 		}

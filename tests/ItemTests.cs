@@ -411,6 +411,21 @@ public class ItemTests {
 
 	// 5. Throwing
 
+	// Selecting the shovel takes up the poop job's moves; another item selected, barefoot, gives the
+	// player his own back.
+	[Fact]
+	public void SelectingAnotherItemAfterTheShovelLetsThePlayerJumpAgain(){
+		using (World w = House()){
+			Add("Shovel");
+			Add("Apple");
+			w.Run("press INVENTORY", "wait 5", "press INVENTORY", "wait 5", "press JUMP/ACTION");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+			w.Run("press INVENTORY", "wait 5", "axis 1 1 HORIZONTAL", "press INVENTORY", "wait 5", "press JUMP/ACTION");
+			Assert.Equal(Player.PlayerState.Jump, Player.instance.GetPlayerState());
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	[Fact]
 	public void ThrowingSendsAnAppleFlyingAndLosesOne(){
 		using (World w = House()){
