@@ -26,10 +26,10 @@ public class ToyBox : DragableFurniture
 
         GameObject theItem = GameObject.Find("Teddy");
 
-        // The teddy is looked up again by name, but theTeddy is the reference cached in
-        // RoomActivate.
+        // The teddy is looked up again by name, as it may not have been found in RoomActivate.
         if (theItem != null)
         {
+            theTeddy = theItem.GetComponent<HiddenUnderItem>();
             theTeddy.SetColliderEnabled(!this.theCollider.OverlapPoint(theTeddy.GetColliderCenterWorldPosition()));
         }
     }
