@@ -323,14 +323,12 @@ public class Player : Actor
 						}
 					}
 
-					// The labels here are the opposite of the axis sign: a negative vertical is
-					// stored as "Move Up". The double-tap test below compares against these same
-					// labels, so the two places must be changed together.
+					// The double-tap test below compares against these same labels.
 					if(Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") < 0) {
-						prevMovementDirection = "Move Up";
+						prevMovementDirection = "Move Down";
 						prevMoveTimeStamp = Time.timeSinceLevelLoad;
 					} else if(Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") > 0) {
-						prevMovementDirection = "Move Down";
+						prevMovementDirection = "Move Up";
 						prevMoveTimeStamp = Time.timeSinceLevelLoad;
 					} else if(Input.GetButton("HORIZONTAL") && Input.GetAxisRaw("HORIZONTAL") < 0) {
 						prevMovementDirection = "Move Left";
