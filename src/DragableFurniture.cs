@@ -26,7 +26,7 @@ public class DragableFurniture : NPC
 
 		if (theRigidbody == null)
 		{
-			// The body is created only once; the joint below is added on every Init call.
+			// The body is created only once, and so is the joint below.
 			theRigidbody 				= gameObject.AddComponent<Rigidbody2D>();
 			theRigidbody.constraints 	= RigidbodyConstraints2D.FreezeRotation;
 			theRigidbody.bodyType 		= RigidbodyType2D.Static;
@@ -48,7 +48,8 @@ public class DragableFurniture : NPC
 			theRigidbody.drag = 10.0f;
 		}
 
-		theDistanceJoint = gameObject.AddComponent<DistanceJoint2D>();
+		if (theDistanceJoint == null)
+			theDistanceJoint = gameObject.AddComponent<DistanceJoint2D>();
 		theDistanceJoint.enabled = false;
 		theDistanceJoint.enableCollision = true;
 		theDistanceJoint.maxDistanceOnly = false;
