@@ -53,8 +53,7 @@ public class HiddenUnderItem : NPC
 
         try
         {
-            // The GameObject name must match an Item class name; any failure here is silently
-            // ignored.
+            // The GameObject name must match an Item class name; any failure here is logged.
             Item newItem = (Item)System.Activator.CreateInstance(System.Type.GetType(gameObject.name));
 
             // Only a successful add removes the object, so a full inventory leaves it in place.
@@ -66,8 +65,9 @@ public class HiddenUnderItem : NPC
                 pickedUp = true;
             }
         }
-        catch
+        catch (System.Exception e)
         {
+            Debug.LogError(e);
         }
     }
 

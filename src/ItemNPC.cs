@@ -133,8 +133,9 @@ public class ItemNPC : NPC
 	            }
 	        }
 		}
-		catch
+		catch (System.Exception e)
 		{
+			Debug.LogError(e);
 		}
 	}
 }
