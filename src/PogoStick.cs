@@ -117,7 +117,7 @@ public class PogoStick : Vehicle
 			this.SpriteHeightUpdate();
 		}).SetEase(Ease.InCubic);
 		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 0.5f), this.jumpTime * 0.5f).SetEase(Ease.OutCubic);
-		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 1f), this.jumpTime * 0.5f).SetDelay(this.jumpTime * 0.5f).SetEase(Ease.InCubic);
+		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 0f), this.jumpTime * 0.5f).SetDelay(this.jumpTime * 0.5f).SetEase(Ease.InCubic);
 		// Velocity stays constant through the hop: 3 units/s for 0.5 s moves 1.5 units.
 		this.theRigidBody.velocity = jumpDirection.normalized * this.jumpSpeed;
 	}
@@ -152,7 +152,7 @@ public class PogoStick : Vehicle
 			this.SpriteHeightUpdate();
 		}).SetEase(Ease.InCubic);
 		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 0.5f), this.jumpTime * 0.5f).SetEase(Ease.OutCubic);
-		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 1f), this.jumpTime * 0.5f).SetDelay(this.jumpTime * 0.5f).SetEase(Ease.InCubic);
+		this.shadowSprite.DOColor(new Color(1f, 1f, 1f, 0f), this.jumpTime * 0.5f).SetDelay(this.jumpTime * 0.5f).SetEase(Ease.InCubic);
 	}
 
 	private void AllowJump()
