@@ -722,8 +722,8 @@ public class InventoryManager : MonoBehaviour {
                     //Refresh the ItemStack instances that had Animations, so they appear in the proper grid in the inventory if it 
                     //was moved at some point
                     if (itemStack.theItem is EquipableItem) {
-                        // After the items move, equipped FEET and BODY animations are moved to
-                        // follow their item's new cell.
+                        // After the items move, equipped animations are moved to follow their
+                        // item's new cell.
                         refrestEquippedAnis((EquipableItem)itemStack.theItem);
                     }
                 }
@@ -980,7 +980,7 @@ public class InventoryManager : MonoBehaviour {
 
     /// <summary>
     /// The animation is only moved when this item is the one shown as equipped, matched by sprite
-    /// name. Only FEET and BODY positions are recalculated here.
+    /// name.
     /// </summary>
     public void refrestEquippedAnis(EquipableItem item) {
         int index = (int)item.GetEquipType();
@@ -999,6 +999,10 @@ public class InventoryManager : MonoBehaviour {
                         equippedAnimations[index].transform.position = trans.position;
                         bodyItemPositionX = equippedAnimations[index].transform.localPosition.x;
                         bodyItemPositionY = equippedAnimations[index].transform.localPosition.y;
+                    } else if (item.GetEquipType() == EquipableItem.TypeOfEquipment.HEAD) {
+                        equippedAnimations[index].transform.position = trans.position;
+                        headItemPositionX = equippedAnimations[index].transform.localPosition.x;
+                        headItemPositionY = equippedAnimations[index].transform.localPosition.y;
                     }
                 }
             }
