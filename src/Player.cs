@@ -1405,7 +1405,8 @@ public class Player : Actor
         theAnimator.SetBool("Rummage", false);
         theAnimator.SetBool("DeathBySquirrel", true);
         RuntimeManager.PlayOneShot("event:/Player/HitBySquirrel", transform.position);
-        // A new instance replaces the one made in Init without releasing that one first.
+        // The earlier instance (made in Init) is released before a new one replaces it.
+        squirrelEating.release();
         squirrelEating = RuntimeManager.CreateInstance("event:/Enemies/Squirrel/AttackEating");
         squirrelEating.start();
     }
