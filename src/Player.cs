@@ -323,14 +323,12 @@ public class Player : Actor
 						}
 					}
 
-					// The labels here are the opposite of the axis sign: a negative vertical is
-					// stored as "Move Up". The double-tap test below compares against these same
-					// labels, so the two places must be changed together.
+					// The double-tap test below compares against these same labels.
 					if(Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") < 0) {
-						prevMovementDirection = "Move Up";
+						prevMovementDirection = "Move Down";
 						prevMoveTimeStamp = Time.timeSinceLevelLoad;
 					} else if(Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") > 0) {
-						prevMovementDirection = "Move Down";
+						prevMovementDirection = "Move Up";
 						prevMoveTimeStamp = Time.timeSinceLevelLoad;
 					} else if(Input.GetButton("HORIZONTAL") && Input.GetAxisRaw("HORIZONTAL") < 0) {
 						prevMovementDirection = "Move Left";
@@ -1359,8 +1357,6 @@ public class Player : Actor
 					if(allEquipments[i] != null && allEquipments[i].GetEquipType() == EquipableItem.TypeOfEquipment.FEET)
 					{
 						UpdateShoeSkin(allEquipments[i].GetName());
-						// Only a shoe switches back to the default controller here. Without shoes,
-						// a controller set earlier stays as it is.
 						theAnimator.runtimeAnimatorController = playerController;
 						gotShoe = true;
 					}
@@ -1370,6 +1366,7 @@ public class Player : Actor
 				if(!gotShoe)
 				{
 					reskinAnimation.spriteSheetName = hasBackpack ? "BarefootBagOn" : "Barefoot";
+					theAnimator.runtimeAnimatorController = playerController;
 				}
 			}
 		}
@@ -1408,7 +1405,8 @@ public class Player : Actor
         theAnimator.SetBool("Rummage", false);
         theAnimator.SetBool("DeathBySquirrel", true);
         RuntimeManager.PlayOneShot("event:/Player/HitBySquirrel", transform.position);
-        // A new instance replaces the one made in Init without releasing that one first.
+        // The earlier instance (made in Init) is released before a new one replaces it.
+        squirrelEating.release();
         squirrelEating = RuntimeManager.CreateInstance("event:/Enemies/Squirrel/AttackEating");
         squirrelEating.start();
     }

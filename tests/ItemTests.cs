@@ -252,6 +252,23 @@ public class ItemTests {
 	}
 
 	[Fact]
+	public void TheSinkKeepsTheBananaThatFullHandsRefuse(){
+		using (World w = House()){
+			foreach (string item in new[] { "Apple", "Fish", "Walkman", "Beer" }){
+				Add(item);
+			}
+			Find<Furniture>("KitchenSink").InteractWith();
+			CloseDialog(w);
+			InventoryManager.instance.RemoveItem("Beer");
+			for (int i = 0; i < 4; i++){
+				Find<Furniture>("KitchenSink").InteractWith();
+			}
+			Assert.Equal(3, Held("Banana"));
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
 	public void TheLeavingPapersStayHiddenUntilLeavingTheNest(){
 		using (World w = House()){
 			string[] furniture = { "CoatRack", "KitchenTable", "ParentsBedsideLockerLeft" };
@@ -409,6 +426,21 @@ public class ItemTests {
 
 	// 5. Throwing
 
+	// Selecting the shovel takes up the poop job's moves; another item selected, barefoot, gives the
+	// player his own back.
+	[Fact]
+	public void SelectingAnotherItemAfterTheShovelLetsThePlayerJumpAgain(){
+		using (World w = House()){
+			Add("Shovel");
+			Add("Apple");
+			w.Run("press INVENTORY", "wait 5", "press INVENTORY", "wait 5", "press JUMP/ACTION");
+			Assert.Equal(Player.PlayerState.Idle, Player.instance.GetPlayerState());
+			w.Run("press INVENTORY", "wait 5", "axis 1 1 HORIZONTAL", "press INVENTORY", "wait 5", "press JUMP/ACTION");
+			Assert.Equal(Player.PlayerState.Jump, Player.instance.GetPlayerState());
+			Assert.Empty(w.Errors());
+		}
+	}
+
 	[Fact]
 	public void ThrowingSendsAnAppleFlyingAndLosesOne(){
 		using (World w = House()){
@@ -465,6 +497,22 @@ public class ItemTests {
 			Assert.Equal(1, Held("Poison"));
 			w.Run("axis -1 1 HORIZONTAL");
 			Assert.Contains("This apple is poisonous.", w.screen);
+			Assert.Empty(w.Errors());
+		}
+	}
+
+	[Fact]
+	public void ACombinationThatDoesNotFitGivesTheIngredientsBack(){
+		using (World w = House()){
+			Add("Apple", 2);
+			Add("Poison", 2);
+			Add("Walkman");
+			Add("Fish");
+			w.Run("press INVENTORY", "wait 5", "press COMBINE ITEM", "axis 1 1 HORIZONTAL", "press COMBINE ITEM", "wait 60");
+			Assert.Contains("My hands are full.", w.screen);
+			Assert.Equal(0, Held("ApplePoison"));
+			Assert.Equal(2, Held("Apple"));
+			Assert.Equal(2, Held("Poison"));
 			Assert.Empty(w.Errors());
 		}
 	}
