@@ -14,8 +14,8 @@ public class ScalesCinematic : Cinematic {
     {
         if (Input.GetButtonDown("JUMP/ACTION") || Input.GetButtonDown("INTERACT"))
         {
-            // Each press starts another fade coroutine, so repeated presses can complete more than
-            // once.
+            // Each press starts another fade coroutine; the first to end switches to the world
+            // state, which deactivates this scene and stops the others, so it completes once.
             StartCoroutine(FadeEndCinematic());
         }
     }
