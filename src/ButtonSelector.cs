@@ -68,15 +68,15 @@ public class ButtonSelector : MonoBehaviour
 			{
 				index = buttonBank.Count - 1;
 			}
-			foreach (GameObject item in buttonBank)
+			foreach (GameObject button in buttonBank)
 			{
-				if (buttonBank.IndexOf(item) == index)
+				if (buttonBank.IndexOf(button) == index)
 				{
-					item.GetComponent<FlashButton>().enabled = true;
+					button.GetComponent<FlashButton>().enabled = true;
 				}
 				else
 				{
-					item.GetComponent<FlashButton>().enabled = false;
+					button.GetComponent<FlashButton>().enabled = false;
 				}
 			}
 		}
@@ -85,29 +85,29 @@ public class ButtonSelector : MonoBehaviour
 		{
 			return;
 		}
-		foreach (GameObject button2 in buttonBank)
+		foreach (GameObject button in buttonBank)
 		{
-			if (buttonBank.IndexOf(button2) == index)
+			if (buttonBank.IndexOf(button) == index)
 			{
-				button2.GetComponent<Button>().StartCoroutine("FakeClick");
+				button.GetComponent<Button>().StartCoroutine("FakeClick");
 			}
 		}
 	}
 
 	private void GetAllButtons(ref List<GameObject> collection, Transform parentTransform)
 	{
-		foreach (Transform item in parentTransform)
+		foreach (Transform child in parentTransform)
 		{
 			// The Contains check keeps a button from being listed twice.
-			if (item.name.Contains("Button") && !collection.Contains(item.gameObject))
+			if (child.name.Contains("Button") && !collection.Contains(child.gameObject))
 			{
-				collection.Add(item.gameObject);
+				collection.Add(child.gameObject);
 			}
 			// Recursion reaches nested buttons, so order is depth-first with a parent before its
 			// children.
-			if (item.childCount > 0)
+			if (child.childCount > 0)
 			{
-				GetAllButtons(ref collection, item);
+				GetAllButtons(ref collection, child);
 			}
 		}
 	}

@@ -66,15 +66,15 @@ public class ButtonSelectorStats : MonoBehaviour
 			{
 				index = buttonBank.Count - 1;
 			}
-			foreach (GameObject item in buttonBank)
+			foreach (GameObject button in buttonBank)
 			{
-				if (buttonBank.IndexOf(item) == index)
+				if (buttonBank.IndexOf(button) == index)
 				{
-					item.GetComponent<FlashButton>().enabled = true;
+					button.GetComponent<FlashButton>().enabled = true;
 				}
 				else
 				{
-					item.GetComponent<FlashButton>().enabled = false;
+					button.GetComponent<FlashButton>().enabled = false;
 				}
 			}
 		}
@@ -82,27 +82,27 @@ public class ButtonSelectorStats : MonoBehaviour
 		{
 			return;
 		}
-		foreach (GameObject button2 in buttonBank)
+		foreach (GameObject button in buttonBank)
 		{
 			// Objects without a Button component are skipped on confirm.
-			if (buttonBank.IndexOf(button2) == index && button2.GetComponent<Button>() != null)
+			if (buttonBank.IndexOf(button) == index && button.GetComponent<Button>() != null)
 			{
-				button2.GetComponent<Button>().StartCoroutine("FakeClick");
+				button.GetComponent<Button>().StartCoroutine("FakeClick");
 			}
 		}
 	}
 
 	private void GetAllButtons(ref List<GameObject> collection, Transform parentTransform)
 	{
-		foreach (Transform item in parentTransform)
+		foreach (Transform child in parentTransform)
 		{
-			if (item.name.Contains("Button") && !collection.Contains(item.gameObject))
+			if (child.name.Contains("Button") && !collection.Contains(child.gameObject))
 			{
-				collection.Add(item.gameObject);
+				collection.Add(child.gameObject);
 			}
-			if (item.childCount > 0)
+			if (child.childCount > 0)
 			{
-				GetAllButtons(ref collection, item);
+				GetAllButtons(ref collection, child);
 			}
 		}
 	}
