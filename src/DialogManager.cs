@@ -140,26 +140,26 @@ public class DialogManager : MonoBehaviour
 
 			if (currentConversation != null)
 			{
-				Actor c = currentConversation[indexOfCurrentTextLine].thePerson;
+				Actor speaker = currentConversation[indexOfCurrentTextLine].thePerson;
 				// Converts the speaker's world position to screen space with the game camera, then
 				// back to world space with the UI camera, so the box tracks the speaker on screen.
-				theBox.transform.position = MainUiCamera.instance.GetCamera().ScreenToWorldPoint(GameCamera.instance.GetCamera().WorldToScreenPoint(c.transform.position));
+				theBox.transform.position = MainUiCamera.instance.GetCamera().ScreenToWorldPoint(GameCamera.instance.GetCamera().WorldToScreenPoint(speaker.transform.position));
 				// Shifts the box right by half the speaker sprite's width in pixels plus half the
 				// box width, and up by half the box height, so its corner sits beside the sprite.
-				theBox.transform.localPosition = new Vector3(theBox.transform.localPosition.x + c.GetSpriteRenderer().bounds.size.x * c.GetSpriteRenderer().sprite.pixelsPerUnit * 0.5f + (theBox.width * 0.5f), theBox.transform.localPosition.y + (theBox.height * 0.5f), theBox.transform.localPosition.z);
-				DialogBeingShownActor = c.name;
+				theBox.transform.localPosition = new Vector3(theBox.transform.localPosition.x + speaker.GetSpriteRenderer().bounds.size.x * speaker.GetSpriteRenderer().sprite.pixelsPerUnit * 0.5f + (theBox.width * 0.5f), theBox.transform.localPosition.y + (theBox.height * 0.5f), theBox.transform.localPosition.z);
+				DialogBeingShownActor = speaker.name;
 
 				// Player speech and player thought ("~" pages) get different box colours; other
 				// speakers get a third colour with white text and a black outline.
-				if (c.name == "Player" && innerMonologue == false)
+				if (speaker.name == "Player" && innerMonologue == false)
 				{
 					theBox.color = new Color32(122, 146, 64, 255);
 				}
-				else if (c.name == "Player" && innerMonologue == true)
+				else if (speaker.name == "Player" && innerMonologue == true)
 				{
 					theBox.color = new Color32(98, 75, 55, 255);
 				}
-				else if (c.name != "Player")
+				else if (speaker.name != "Player")
 				{
 					theBox.color = new Color32(99, 184, 255, 255);
 					theText.color = Color.white;

@@ -17,12 +17,12 @@ public class GamePanel : MonoBehaviour
 	{
 		instance = this;
 		// Each state is initialised then disabled; duplicate child names throw on Add.
-		GameState[] temp = gameObject.GetComponentsInChildren<GameState>();
-		for (int i = 0; i < temp.Length; i++)
+		GameState[] states = gameObject.GetComponentsInChildren<GameState>();
+		for (int i = 0; i < states.Length; i++)
 		{
-			gameStates.Add(temp[i].gameObject.name, temp[i]);
-			temp[i].Init();
-			temp[i].gameObject.SetActive(false);
+			gameStates.Add(states[i].gameObject.name, states[i]);
+			states[i].Init();
+			states[i].gameObject.SetActive(false);
 		}
 		gameObject.SetActive(false);
 	}

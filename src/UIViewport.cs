@@ -31,23 +31,23 @@ public class UIViewport : MonoBehaviour
 	{
 		if (topLeft != null && bottomRight != null)
 		{
-			Vector3 vector = sourceCamera.WorldToScreenPoint(topLeft.position);
-			Vector3 vector2 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			Vector3 topLeftOnScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 bottomRightOnScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 			// Build a normalized viewport rect between the two markers. Screen y grows upward, so
 			// bottomRight gives the origin. Its height is topLeft.y minus bottomRight.y.
-			Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+			Rect rect = new Rect(topLeftOnScreen.x / (float)Screen.width, bottomRightOnScreen.y / (float)Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / (float)Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / (float)Screen.height);
 			// Orthographic size follows the region's share of the screen. For example, fullSize 1
 			// with a half-height rect gives 0.5.
-			float num = fullSize * rect.height;
+			float size = fullSize * rect.height;
 			// Assign only when the value changes, because this runs every frame, even in edit
 			// mode.
 			if (rect != mCam.rect)
 			{
 				mCam.rect = rect;
 			}
-			if (mCam.orthographicSize != num)
+			if (mCam.orthographicSize != size)
 			{
-				mCam.orthographicSize = num;
+				mCam.orthographicSize = size;
 			}
 		}
 	}
