@@ -15,8 +15,7 @@ public class AutosaveText : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		string originalText = gameObject.name;
-		Init(originalText);
+		Init(gameObject.name);
 		// The object removes itself after 1.5 seconds, matching the panel's blink.
 		StartCoroutine(destroyLabel());
 	}

@@ -26,8 +26,7 @@ public class C64AnimatingStripes : MonoBehaviour
     {
         // PerlinNoise returns roughly 0 to 1, so the y offset wanders between 0 and heightScale.
         // xScale sets the speed.
-        float num = heightScale * Mathf.PerlinNoise(Time.time * xScale, 0.0f);
-        uvOffset.y = num;
+        uvOffset.y = heightScale * Mathf.PerlinNoise(Time.time * xScale, 0.0f);
         textureToAnimate.mainTextureOffset = uvOffset;
     }
 }

@@ -59,8 +59,7 @@ public class PersistantStatsManager : MonoBehaviour {
 
     // The headache level is taken from the sum clamped as below, so it stays in 0..1: 100 gives
     // 0, 0 gives 1 and 75 gives 0.25.
-    float val = Mathf.Clamp(theStats.medicationLevel, 0, 100);
-    HeadacheControl.instance.HeadacheLevel = ExtensionMethods.Remap(val, 100f, 0f, 0f, 1f);
+    HeadacheControl.instance.HeadacheLevel = ExtensionMethods.Remap(Mathf.Clamp(theStats.medicationLevel, 0, 100), 100f, 0f, 0f, 1f);
 
     if (theStats.medicationLevel < 0) {
       theStats.medicationLevel = 0;

@@ -23,19 +23,16 @@ public class VisualBank : MonoBehaviour {
 		// The last instance to wake replaces any earlier one.
 		instance = this;
 		
-		Sprite[] lSprite = Resources.LoadAll<Sprite>("ItemSprites");
-		foreach (Sprite singleSprite in lSprite) {
+		foreach (Sprite singleSprite in Resources.LoadAll<Sprite>("ItemSprites")) {
 			// Keys are sprite names; two sprites with the same name in one folder throw on Add.
 			ItemSprites.Add(singleSprite.name,singleSprite);
 		}
 
-		Sprite[] mSprite = Resources.LoadAll<Sprite>("ItemSpritesAni");
-		foreach (Sprite singleSprite in mSprite) {
+		foreach (Sprite singleSprite in Resources.LoadAll<Sprite>("ItemSpritesAni")) {
 			ItemSpritesAni.Add(singleSprite.name,singleSprite);
 		}
 
-		Sprite[] nSprite = Resources.LoadAll<Sprite>("ThrowableItemSprites");
-		foreach (Sprite singleSprite in nSprite) {
+		foreach (Sprite singleSprite in Resources.LoadAll<Sprite>("ThrowableItemSprites")) {
 			ThrowableItemSprites.Add(singleSprite.name,singleSprite);
 		}
 	}
