@@ -31,7 +31,7 @@ public class CinematicState : GameState {
 		yield return request;
 		GameObject cinematicPrefab = request.asset as GameObject;
 		
-		GameObject cinematicObj = Instantiate(cinematicPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject cinematicObj = Instantiate(cinematicPrefab, Vector3.zero, Quaternion.identity);
 		cinematicObj.name = cinematicPrefab.name;
 		cinematicObj.transform.parent = transform;
 		

@@ -163,7 +163,7 @@ public class Credits : MenuScreen {
     theLabel.text = text;
     theLabel.effectStyle = UILabel.Effect.Shadow;
     theLabel.effectDistance = new Vector2(0.5f, 0.5f);
-    theLabel.effectColor = (Color)new Color32(0, 0, 0, 128);
+    theLabel.effectColor = new Color32(0, 0, 0, 128);
 
     labels.Add(theLabel);
 

@@ -49,8 +49,8 @@ public class GameOverScreenManager : MonoBehaviour
 		yield return request;
 		
 		GameObject screenPrefab = request.asset as GameObject;
-		GameObject screenObj = (GameObject) Instantiate(screenPrefab, Vector3.zero, Quaternion.identity);
-		screenObj.name = (screenPrefab).name;
+		GameObject screenObj = Instantiate(screenPrefab, Vector3.zero, Quaternion.identity);
+		screenObj.name = screenPrefab.name;
 		screenObj.transform.parent = transform;
 		
 		screenObj.transform.localScale = Vector3.one;

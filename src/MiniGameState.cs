@@ -43,7 +43,7 @@ public class MiniGameState : GameState {
 		yield return request;
 		GameObject miniGamePrefab = request.asset as GameObject;
 		
-		GameObject miniGameObj = Instantiate(miniGamePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject miniGameObj = Instantiate(miniGamePrefab, Vector3.zero, Quaternion.identity);
 		miniGameObj.name = miniGamePrefab.name;
 		miniGameObj.transform.parent = transform;
 		

@@ -345,7 +345,7 @@ public class WorldManager : MonoBehaviour {
 					GameObject npcObj = (GameObject)Resources.Load("NPCs/" + worldData.currZone + "/" + npcStats[n].name);
 					
 					if(!(npcStats[n].name == "Bag")  || (npcStats[n].name == "Bag" && !worldData.gotBagOnce) ){
-						GameObject nobj = (GameObject)GameObject.Instantiate(npcObj, Vector3.zero, Quaternion.Euler(new Vector3(0,0,npcStats[n].rotation)));
+						GameObject nobj = GameObject.Instantiate(npcObj, Vector3.zero, Quaternion.Euler(new Vector3(0,0,npcStats[n].rotation)));
 						nobj.name = npcObj.name;
 						nobj.transform.parent = nroom.GetTransform();
 						nobj.transform.localPosition = new Vector3(npcStats[n].posX, npcStats[n].posY, 0);
@@ -603,7 +603,7 @@ public class WorldManager : MonoBehaviour {
 		yield return request;
 		GameObject zonePrefab = request.asset as GameObject;
 		
-		GameObject zoneObj = Instantiate(zonePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject zoneObj = Instantiate(zonePrefab, Vector3.zero, Quaternion.identity);
 		zoneObj.name = zonePrefab.name;
 		zoneObj.transform.parent = transform;
 		
