@@ -43,7 +43,7 @@ public class MiniGameInfoList : MonoBehaviour {
         miniGameInfoLabel.text = textToAdd;
         // The info label is moved right by one unit per character plus 4; for "Score" (5 chars) it
         // sits at x = 9.
-        miniGameTrans.localPosition = new Vector3((float)textToAdd.Length + 4, 0);
+        miniGameTrans.localPosition = new Vector3(textToAdd.Length + 4, 0);
 
         realTimeStat = statToAdd;
         // A wait of 0 still writes the stat label once, since the loop runs while timer <= time.

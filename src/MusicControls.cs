@@ -45,7 +45,7 @@ public class MusicControls : MonoBehaviour {
     }
 
     // Volume is the step count over five, e.g. 3 gives 0.6 and 0 mutes.
-    MixerBusControl.instance.MusicVolume = ((float)musicValue / 5f);
+    MixerBusControl.instance.MusicVolume = (musicValue / 5f);
 
     for (int i = 0; i < 5; i++) {
       // Index i is lit while i < musicValue, so 0 greys all five and 5 lights all five.

@@ -45,7 +45,7 @@ public class SFXControls : MonoBehaviour {
     }
 
     // Volume is the step count over five, e.g. 2 gives 0.4 and 0 mutes.
-    MixerBusControl.instance.SfxVolume = ((float)SFXvalue / 5f);;
+    MixerBusControl.instance.SfxVolume = (SFXvalue / 5f);
 
     for (int i = 0; i < 5; i++) {
       if (i <= SFXvalue - 1) {

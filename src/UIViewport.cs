@@ -35,7 +35,7 @@ public class UIViewport : MonoBehaviour
 			Vector3 bottomRightOnScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 			// Build a normalized viewport rect between the two markers. Screen y grows upward, so
 			// bottomRight gives the origin. Its height is topLeft.y minus bottomRight.y.
-			Rect rect = new Rect(topLeftOnScreen.x / (float)Screen.width, bottomRightOnScreen.y / (float)Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / (float)Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / (float)Screen.height);
+			Rect rect = new Rect(topLeftOnScreen.x / Screen.width, bottomRightOnScreen.y / Screen.height, (bottomRightOnScreen.x - topLeftOnScreen.x) / Screen.width, (topLeftOnScreen.y - bottomRightOnScreen.y) / Screen.height);
 			// Orthographic size follows the region's share of the screen. For example, fullSize 1
 			// with a half-height rect gives 0.5.
 			float size = fullSize * rect.height;
