@@ -31,11 +31,11 @@ public class C64SwitchText : MonoBehaviour
 		// didFunction is true only between steps, so one step coroutine runs at a time.
 		if (didFunction)
 		{
-			StartCoroutine(SwitchColor());
+			StartCoroutine(SwitchText());
 		}
 	}
 
-	IEnumerator SwitchColor()
+	IEnumerator SwitchText()
 	{
 		didFunction = false;
 
