@@ -118,11 +118,11 @@ public class ArrowButtonScript : MonoBehaviour
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                     case optionsScripts.SFX:
-                        sfxScript.ChangeSpeed(1);
+                        sfxScript.ChangeVolume(1);
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                     case optionsScripts.MUSIC:
-                        musicScript.ChangeSpeed(1);
+                        musicScript.ChangeVolume(1);
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                 }
@@ -141,11 +141,11 @@ public class ArrowButtonScript : MonoBehaviour
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                     case optionsScripts.SFX:
-                        sfxScript.ChangeSpeed(-1);
+                        sfxScript.ChangeVolume(-1);
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                     case optionsScripts.MUSIC:
-                        musicScript.ChangeSpeed(-1);
+                        musicScript.ChangeVolume(-1);
                         FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                         break;
                 }
@@ -175,24 +175,24 @@ public class ArrowButtonScript : MonoBehaviour
             case optionsScripts.SFX:
                 if (rightArrow)
                 {
-                    sfxScript.ChangeSpeed(1);
+                    sfxScript.ChangeVolume(1);
                     FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                 }
                 else
                 {
-                    sfxScript.ChangeSpeed(-1);
+                    sfxScript.ChangeVolume(-1);
                     FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                 }
                 break;
             case optionsScripts.MUSIC:
                 if (rightArrow)
                 {
-                    musicScript.ChangeSpeed(1);
+                    musicScript.ChangeVolume(1);
                     FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                 }
                 else
                 {
-                    musicScript.ChangeSpeed(-1);
+                    musicScript.ChangeVolume(-1);
                     FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionAdjusted", new Vector3(0f, 0f, 0f));
                 }
                 break;

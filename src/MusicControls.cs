@@ -34,7 +34,7 @@ public class MusicControls : MonoBehaviour {
     SetBananas(musicValue);
   }
 
-  public void ChangeSpeed (int amount) {
+  public void ChangeVolume (int amount) {
     musicValue += amount;
 
     if (musicValue > 5) {

@@ -34,7 +34,7 @@ public class SFXControls : MonoBehaviour {
     SetBananas(SFXvalue);
   }
 
-  public void ChangeSpeed (int amount) {
+  public void ChangeVolume (int amount) {
     SFXvalue += amount;
 
     if (SFXvalue > 5) {
@@ -57,7 +57,7 @@ public class SFXControls : MonoBehaviour {
   }
 
   /// <summary>
-  /// Redraws from SFXvalue only, with no clamping and no mixer update. ChangeSpeed(0) applies both.
+  /// Redraws from SFXvalue only, with no clamping and no mixer update. ChangeVolume(0) applies both.
   /// </summary>
   public void SetBananas (int amount) {
     for (int i = 0; i < 5; i++) {
