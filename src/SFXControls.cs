@@ -34,7 +34,7 @@ public class SFXControls : MonoBehaviour {
     SetBananas(SFXvalue);
   }
 
-  public void ChangeSpeed (int amount) {
+  public void ChangeVolume (int amount) {
     SFXvalue += amount;
 
     if (SFXvalue > 5) {
@@ -45,7 +45,7 @@ public class SFXControls : MonoBehaviour {
     }
 
     // Volume is the step count over five, e.g. 2 gives 0.4 and 0 mutes.
-    MixerBusControl.instance.SfxVolume = ((float)SFXvalue / 5f);;
+    MixerBusControl.instance.SfxVolume = (SFXvalue / 5f);
 
     for (int i = 0; i < 5; i++) {
       if (i <= SFXvalue - 1) {
@@ -57,7 +57,7 @@ public class SFXControls : MonoBehaviour {
   }
 
   /// <summary>
-  /// Redraws from SFXvalue only, with no clamping and no mixer update. ChangeSpeed(0) applies both.
+  /// Redraws from SFXvalue only, with no clamping and no mixer update. ChangeVolume(0) applies both.
   /// </summary>
   public void SetBananas (int amount) {
     for (int i = 0; i < 5; i++) {
