@@ -43,7 +43,7 @@ public class SpriteAnimation : MonoBehaviour {
 		// Frames are rows; e.g. a 1024 pixel texture with 128 pixel frames gives 8 rows and
 		// frameSize 0.125.
 		int rows = theMaterial.mainTexture.height / SpriteDimensions.Height;
-		frameSize = 1f / (float)rows;
+		frameSize = 1f / rows;
 		
 		for(int x=0;x<Animations.Length;x++){
 			// Duplicate animation names throw here.
