@@ -8,8 +8,8 @@ using DG.Tweening;
 /// </summary>
 public class Treehouse : Room
 {
-    DG.Tweening.Tween mytween1;
-    DG.Tweening.Tween mytween2;
+    DG.Tweening.Tween rotateRightTween;
+    DG.Tweening.Tween rotateLeftTween;
     public override void RoomAwake()
     {
         GameCamera.instance.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -1));
@@ -22,13 +22,13 @@ public class Treehouse : Room
     /// </summary>
     IEnumerator RotateRight()
     {
-        mytween1 = GameCamera.instance.transform.DORotate(new Vector3(0, 0, 1), 3.0f, RotateMode.Fast).SetEase(Ease.InOutSine);
+        rotateRightTween = GameCamera.instance.transform.DORotate(new Vector3(0, 0, 1), 3.0f, RotateMode.Fast).SetEase(Ease.InOutSine);
         yield return new WaitForSeconds(3.0f);
         StartCoroutine("RotateLeft");
     }
     IEnumerator RotateLeft()
     {
-        mytween2 = GameCamera.instance.transform.DORotate(new Vector3(0, 0, -1), 3.0f, RotateMode.Fast).SetEase(Ease.InOutSine);
+        rotateLeftTween = GameCamera.instance.transform.DORotate(new Vector3(0, 0, -1), 3.0f, RotateMode.Fast).SetEase(Ease.InOutSine);
         yield return new WaitForSeconds(3.0f);
         StartCoroutine("RotateRight");
     }
@@ -49,8 +49,8 @@ public class Treehouse : Room
         // sway doesn't carry into the next room.
         if (!newState)
         {
-            mytween1.Kill();
-            mytween2.Kill();
+            rotateRightTween.Kill();
+            rotateLeftTween.Kill();
             StopCoroutine("RotateRight");
             StopCoroutine("RotateLeft");
             GameCamera.instance.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
