@@ -35,15 +35,15 @@ public class ParentsBedsideLockerRight : Furniture
     {
         if(lightSwitch)
         {
-            GameObject patriotsRoomshadow = GameObject.Find("ParentsRoomShadowStatic");
-            patriotsRoomshadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 1;
+            GameObject parentsRoomShadow = GameObject.Find("ParentsRoomShadowStatic");
+            parentsRoomShadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 1;
             //the code here here will be the one to change the alpha for the lamp (in Start())
             theCustomLightingManager.blendFactor = 0f;
         }
         else
         {
-            GameObject patriotsRoomshadow = GameObject.Find("ParentsRoomShadowStatic");
-            patriotsRoomshadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 0;
+            GameObject parentsRoomShadow = GameObject.Find("ParentsRoomShadowStatic");
+            parentsRoomShadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 0;
             //the code here here will be the one to change the alpha for the lamp (in Start())
             theCustomLightingManager.blendFactor = 0.5f;
         }
@@ -57,16 +57,16 @@ public class ParentsBedsideLockerRight : Furniture
         FMODUnity.RuntimeManager.PlayOneShot("event:/PlayerHouse/LightSwitch", soundSoundSource.position);
         if (lightSwitch)
         {
-            GameObject patriotsRoomshadow = GameObject.Find("ParentsRoomShadowStatic");
-            patriotsRoomshadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 0;
+            GameObject parentsRoomShadow = GameObject.Find("ParentsRoomShadowStatic");
+            parentsRoomShadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 0;
             //the code here here will be the one to change the alpha for the lamp (in InteractingWith())
             theCustomLightingManager.blendFactor = 0.5f;
             lightSwitch = false;
         }
         else
         {
-            GameObject patriotsRoomshadow = GameObject.Find("ParentsRoomShadowStatic");
-            patriotsRoomshadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 1;
+            GameObject parentsRoomShadow = GameObject.Find("ParentsRoomShadowStatic");
+            parentsRoomShadow.GetComponent<SwitchRoomShadow>().ShadowNumber = 1;
             //the code here here will be the one to change the alpha for the lamp (in InteractingWith())
             theCustomLightingManager.blendFactor = 0f;
             lightSwitch = true;
