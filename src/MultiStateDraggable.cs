@@ -17,9 +17,9 @@ public class MultiStateDraggable : MultiStateFurniture
         public float posX;
         public float posY;
 
-        public MultiStateDraggableLoadPackage(int theState, bool doWeHave, bool savedOnce2State, float posXState, float posYState) : base(theState)
+        public MultiStateDraggableLoadPackage(int theState, bool dontHaveState, bool savedOnce2State, float posXState, float posYState) : base(theState)
         {
-            dontHave = doWeHave;
+            dontHave = dontHaveState;
             savedOnce2 = savedOnce2State;
             posX = posXState;
             posY = posYState;

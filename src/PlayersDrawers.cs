@@ -65,9 +65,9 @@ public class PlayersDrawers : MultiStateFurniture
     public class PlayersDrawersLoadPackage : MultiStateFurnitureLoadPackage
     {
         public bool dontHave2;
-        public PlayersDrawersLoadPackage(int theState, bool doWeHave) : base(theState)
+        public PlayersDrawersLoadPackage(int theState, bool dontHaveState) : base(theState)
         {
-            dontHave2 = doWeHave;
+            dontHave2 = dontHaveState;
         }
 
     }
