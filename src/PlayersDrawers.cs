@@ -8,7 +8,7 @@ public class PlayersDrawers : MultiStateFurniture
 {
     public Transform soundSoundSource;
     bool soundStop = false;
-    bool dontHave1 = true;
+    bool dontHave = true;
 
     public override void Init(Room theParent)
     {
@@ -30,11 +30,11 @@ public class PlayersDrawers : MultiStateFurniture
         CancelInvoke("ReturnToClosed");
         Invoke("ReturnToClosed", 1);
 
-        if (dontHave1)
+        if (dontHave)
         {
             ThermalVest addedItem = new ThermalVest();
             if (InventoryManager.instance.AddItem(addedItem, 1))
-                dontHave1 = false;
+                dontHave = false;
         }
 
         GoToState(1);
@@ -50,7 +50,7 @@ public class PlayersDrawers : MultiStateFurniture
 
     public override FurnitureLoadPackage GetLoadPackage()
     {
-        return new PlayersDrawersLoadPackage(currState, dontHave1);
+        return new PlayersDrawersLoadPackage(currState, dontHave);
     }
 
     public override void LoadPackageData(FurnitureLoadPackage package)
@@ -58,7 +58,7 @@ public class PlayersDrawers : MultiStateFurniture
         base.LoadPackageData(package);
         // The package field has a different name but holds the same "not yet given" flag that
         // GetLoadPackage saved.
-        dontHave1 = ((PlayersDrawersLoadPackage)package).dontHave2;
+        dontHave = ((PlayersDrawersLoadPackage)package).dontHave2;
     }
 
     [System.Serializable]
