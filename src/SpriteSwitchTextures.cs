@@ -49,20 +49,15 @@ public class SpriteSwitchTextures : UniqueSaveable
 
 	public override UniqueSaveableLoadPackage GetLoadPackage()
 	{
-		int indexState;
-		indexState = index;
-
-		return new SpriteSwitchTexturesLoadPackage(indexState);
+		return new SpriteSwitchTexturesLoadPackage(index);
 	}
 
 	public override void LoadPackageData(UniqueSaveableLoadPackage package)
 	{
 		base.LoadPackageData(package);
 		
-		int indexState = ((SpriteSwitchTexturesLoadPackage)package).index2;
-
 		// Shown from Start if loading comes first; otherwise the next switch moves one past it.
-		index = indexState;
+		index = ((SpriteSwitchTexturesLoadPackage)package).index2;
 	}
 
 	[System.Serializable]
