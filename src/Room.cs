@@ -117,11 +117,11 @@ public class Room : MonoBehaviour
             }
         }
 
-        foreach (ParticleSystem particleSystems in allParticleSystems)
+        foreach (ParticleSystem particleSystem in allParticleSystems)
         {
-            if (particleSystems != null)
+            if (particleSystem != null)
             {
-                particleSystems.gameObject.GetComponent<ParticleSystemRenderer>().enabled = newState;
+                particleSystem.gameObject.GetComponent<ParticleSystemRenderer>().enabled = newState;
             }
         }
     }
