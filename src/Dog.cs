@@ -279,7 +279,7 @@ public class Dog : RandomWanderNPC
 
 		MiniGameInfoList.instance.SetStatInfo(poopPercent, oldPoopPercent);
 
-		GameObject newPoop = (GameObject)Instantiate(poopNPCPrefab.gameObject, poopPos, Quaternion.identity);
+		GameObject newPoop = Instantiate(poopNPCPrefab.gameObject, poopPos, Quaternion.identity);
 		newPoop.name = poopNPCPrefab.gameObject.name;
 		newPoop.transform.parent = theTransform.parent;
 		newPoop.layer = LayerMask.NameToLayer("NPC");

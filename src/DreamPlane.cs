@@ -288,7 +288,7 @@ public class DreamPlane : MonoBehaviour {
     }
 
     private DreamDebris CreateNewDebrisFromPrefab(){
-        GameObject newObj = (GameObject)GameObject.Instantiate(debrisPrefabs[Random.Range(0, debrisPrefabs.Length)], Vector3.zero, Quaternion.identity);
+        GameObject newObj = GameObject.Instantiate(debrisPrefabs[Random.Range(0, debrisPrefabs.Length)], Vector3.zero, Quaternion.identity);
         DreamDebris objComp = newObj.GetComponent<DreamDebris>();
         return objComp;
     }
@@ -302,7 +302,7 @@ public class DreamPlane : MonoBehaviour {
     }
 
     private FallingEgo CreateNewFallingEgoFromPrefab(){
-        GameObject newObj = (GameObject)GameObject.Instantiate(FallingEgoPrefab, Vector3.zero, Quaternion.identity);
+        GameObject newObj = GameObject.Instantiate(FallingEgoPrefab, Vector3.zero, Quaternion.identity);
         FallingEgo objComp = newObj.GetComponent<FallingEgo>();
         return objComp;
     }

@@ -108,7 +108,7 @@ public class NPCManager : MonoBehaviour
 	{
 		string className = itemName.Replace(" ", string.Empty);
 		GameObject prefab = (GameObject)Resources.Load("NPCs/" + WorldManager.instance.GetActiveZone().GetZoneName() + "/" + className);
-		GameObject itemObj = (GameObject)Instantiate(prefab, room.GetTransform().position, Quaternion.identity);
+		GameObject itemObj = Instantiate(prefab, room.GetTransform().position, Quaternion.identity);
 		itemObj.name = className;
 		itemObj.transform.parent = room.GetTransform();
 		itemObj.layer = LayerMask.NameToLayer("NPC");
