@@ -200,7 +200,7 @@ public class Dad : EatingNPC
         {
             // Int overloads are used: the first wait is 8 to 15 s, the line is dad1 to dad3, and
             // the second wait is 16 to 31 s.
-            yield return new WaitForSeconds((float)Random.Range(8, 16));
+            yield return new WaitForSeconds(Random.Range(8, 16));
             int rand = Random.Range(1, 4);
             string textFile;
 
@@ -228,7 +228,7 @@ public class Dad : EatingNPC
                 DialogManager.instance.DisplayRoamingDialog(textFile, new Actor[3] { this, Player.instance, Mom.instance }, false, null);
             }
 
-            yield return new WaitForSeconds((float)Random.Range(16, 32));
+            yield return new WaitForSeconds(Random.Range(16, 32));
         }
     }
 

@@ -42,12 +42,12 @@ public class Dog : RandomWanderNPC
 	{
 		// Percent is measured against 7, the count that ends the game: 5 piles gives 5/7*100,
 		// about 71.4.
-		float oldPoopPercent = (float)poopCount / 7.0f * 100.0f;
+		float oldPoopPercent = poopCount / 7.0f * 100.0f;
 
         poopCount--;
         if (poopCount >= 0)
         {
-            poopPercent = (float)poopCount / 7.0f * 100.0f;
+            poopPercent = poopCount / 7.0f * 100.0f;
             MiniGameInfoList.instance.SetStatInfo(poopPercent, oldPoopPercent);
         }
 		
@@ -146,7 +146,7 @@ public class Dog : RandomWanderNPC
         // The count is taken from the piles actually in the scene, not from the saved or default
         // value of 5.
         poopCount = FindObjectsOfType<DogPoop>().Length;
-        poopPercent = ((float)poopCount / 7.0f * 100.0f);
+        poopPercent = (poopCount / 7.0f * 100.0f);
 
         MiniGameInfoList.instance.NewMinigameInfo("Poop toxicity Levels:", poopPercent);
 
@@ -273,9 +273,9 @@ public class Dog : RandomWanderNPC
             poopPos += new Vector3(-0.15f, -0.025f, 0.0f);
         }
 
-		float oldPoopPercent = (float)poopCount / 7.0f * 100.0f;
+		float oldPoopPercent = poopCount / 7.0f * 100.0f;
         poopCount++;
-		poopPercent = ((float)poopCount / 7.0f * 100.0f);
+		poopPercent = (poopCount / 7.0f * 100.0f);
 
 		MiniGameInfoList.instance.SetStatInfo(poopPercent, oldPoopPercent);
 
