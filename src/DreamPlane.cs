@@ -50,9 +50,9 @@ public class DreamPlane : MonoBehaviour {
                         // Window people are numbered 0-23 row by row, e.g. WindowPerson13 gives
                         // row 1, seat 5.
                         int rawIndex = int.Parse(innerChild.gameObject.name.Replace("WindowPerson", string.Empty));
-                        int index1 = rawIndex/8;
-                        int index2 = rawIndex - (8*index1);
-                        passengers[index1, index2] = innerChild.gameObject.GetComponent<SpriteRenderer>();
+                        int row = rawIndex/8;
+                        int seat = rawIndex - (8*row);
+                        passengers[row, seat] = innerChild.gameObject.GetComponent<SpriteRenderer>();
 
                     }
                 }

@@ -149,25 +149,25 @@ public class EatingNPC : PathingNPC
 	{
 		isEating = true;
 		//ANIMATION STUFF
-		float x = Mathf.Atan2(delta.y , delta.x) * Mathf.Rad2Deg;
-		if(x < 0) x += 360;
+		float angle = Mathf.Atan2(delta.y , delta.x) * Mathf.Rad2Deg;
+		if(angle < 0) angle += 360;
 
 		int newDir = 0;
 
 		//RIGHT
-		if(x <= 45 || x >= 315)
+		if(angle <= 45 || angle >= 315)
 		{
 			newDir = 0;
 			if(theRenderer != null)
 				theRenderer.transform.localScale = new Vector3(1, 1, 1);
 		}  //UP
-		else if(x > 45 && x < 135)
+		else if(angle > 45 && angle < 135)
 		{
 			newDir = 1;
 			if(theRenderer != null)
 				theRenderer.transform.localScale = new Vector3(1, 1, 1);
 		}  //LEFT
-		else if(x >= 135 && x <= 225)
+		else if(angle >= 135 && angle <= 225)
 		{
 			newDir = 2;
 			if(theRenderer != null)

@@ -105,8 +105,8 @@ public class FallingEgo : MonoBehaviour {
     void Update(){
         if(currState == EgoState.MovingToAnchor){
             // Aims below and to the left of the target so the ego trails behind it.
-            Vector3 connectedBody = attatchedBody.transform.position + new Vector3(-0.5f, -0.5f); // offset, dont come in exactly overtop of the guy
-            Vector3 toConnectionPoint = connectedBody - transform.position;
+            Vector3 connectionPoint = attatchedBody.transform.position + new Vector3(-0.5f, -0.5f); // offset, dont come in exactly overtop of the guy
+            Vector3 toConnectionPoint = connectionPoint - transform.position;
             // Snaps once within 0.1 units (0.01 squared); movement of 10 units per second can step
             // past this, which is handled by the next frame's correction.
             if(toConnectionPoint.sqrMagnitude <= 0.01f){

@@ -116,24 +116,24 @@ public class NeighbourhoodCinematic : Cinematic {
 			}
 			else if(child.name == "JoggerCanvas")
 			{
-				Transform[] childList2 = child.GetComponentsInChildren<Transform>();
-				foreach(Transform child2 in childList2)
+				Transform[] canvasChildList = child.GetComponentsInChildren<Transform>();
+				foreach(Transform canvasChild in canvasChildList)
 				{
-					if(child2.name == "PanelDark")
+					if(canvasChild.name == "PanelDark")
 					{
-						panelDark = child2.GetComponent<Image>();
+						panelDark = canvasChild.GetComponent<Image>();
 						// Panels start with their normal tint but alpha 0, so the later fades
 						// change alpha only.
 						panelDark.color = new Color(72/255f,72/255f,94/255f,0);
 					}
-					else if(child2.name == "PanelLight")
+					else if(canvasChild.name == "PanelLight")
 					{
-						panelLight = child2.GetComponent<Image>();
+						panelLight = canvasChild.GetComponent<Image>();
 						panelLight.color = new Color(119/255f,119/255f,149/255f,0);
 					}
-					else if(child2.name == "Text")
+					else if(canvasChild.name == "Text")
 					{
-						joggerText = child2.GetComponent<Text>();
+						joggerText = canvasChild.GetComponent<Text>();
 						joggerText.color = new Color(1,1,1,0);
 					}
 				}
