@@ -215,10 +215,8 @@ public class BabyBro : RandomWanderNPC
 
     public override NPCLoadPackage GetLoadPackage()
     {
-        NPCLoadPackage package = new BabyBroLoadPackage(wanderRadius, tetherPoint.x, tetherPoint.y,
+        return new BabyBroLoadPackage(wanderRadius, tetherPoint.x, tetherPoint.y,
             minWaitBeforeNextWander, maxWaitBeforeNextWander, hasTeddy, isInCrib);
-
-        return package;
     }
 
     public override void LoadPackageData(NPCLoadPackage package)

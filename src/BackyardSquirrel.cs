@@ -109,8 +109,7 @@ public class BackyardSquirrel : Squirrel
 
     public override NPCLoadPackage GetLoadPackage()
     {
-        NPCLoadPackage package = new BackyardSquirrelLoadPackage(isEating, isPascified, readyToAct);
-        return package;
+        return new BackyardSquirrelLoadPackage(isEating, isPascified, readyToAct);
     }
 
     public override void LoadPackageData(NPCLoadPackage package)

@@ -109,8 +109,7 @@ public class BackyardSquirrel2 : Squirrel
 
     public override NPCLoadPackage GetLoadPackage()
     {
-        NPCLoadPackage package = new BackyardSquirrel2LoadPackage(isEating, isPascified, readyToAct);
-        return package;
+        return new BackyardSquirrel2LoadPackage(isEating, isPascified, readyToAct);
     }
 
     public override void LoadPackageData(NPCLoadPackage package)

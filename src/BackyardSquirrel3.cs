@@ -109,8 +109,7 @@ public class BackyardSquirrel3 : Squirrel
 
     public override NPCLoadPackage GetLoadPackage()
     {
-        NPCLoadPackage package = new BackyardSquirrel3LoadPackage(isEating, isPascified, readyToAct);
-        return package;
+        return new BackyardSquirrel3LoadPackage(isEating, isPascified, readyToAct);
     }
 
     public override void LoadPackageData(NPCLoadPackage package)

@@ -133,9 +133,7 @@ public class Dad : EatingNPC
 
     public override NPCLoadPackage GetLoadPackage()
     {
-        NPCLoadPackage package = new DadLoadPackage(inChair, inBed);
-
-        return package;
+        return new DadLoadPackage(inChair, inBed);
     }
 
     /// <summary>
