@@ -168,8 +168,7 @@ public class Dad : EatingNPC
             if (currTarget != null)
             {
                 NPCManager.instance.RemoveNPCFromRoom((NPC)currTarget, currentRoom.GetRoomName());
-                NPC actualTarget = (NPC)currTarget;
-                Destroy(actualTarget.gameObject);
+                Destroy(currTarget.gameObject);
                 currTarget = null;
             }
             QuestManager.instance.CompleteObjective("Saying My Goodbyes", "GoodbyeToDad");

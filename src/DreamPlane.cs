@@ -289,8 +289,7 @@ public class DreamPlane : MonoBehaviour {
 
     private DreamDebris CreateNewDebrisFromPrefab(){
         GameObject newObj = GameObject.Instantiate(debrisPrefabs[Random.Range(0, debrisPrefabs.Length)], Vector3.zero, Quaternion.identity);
-        DreamDebris objComp = newObj.GetComponent<DreamDebris>();
-        return objComp;
+        return newObj.GetComponent<DreamDebris>();
     }
 
     private FallingEgo GetNewEgo(){
@@ -303,8 +302,7 @@ public class DreamPlane : MonoBehaviour {
 
     private FallingEgo CreateNewFallingEgoFromPrefab(){
         GameObject newObj = GameObject.Instantiate(FallingEgoPrefab, Vector3.zero, Quaternion.identity);
-        FallingEgo objComp = newObj.GetComponent<FallingEgo>();
-        return objComp;
+        return newObj.GetComponent<FallingEgo>();
     }
 
     private IEnumerator ShakeCamera(){

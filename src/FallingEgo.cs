@@ -64,8 +64,7 @@ public class FallingEgo : MonoBehaviour {
             theHingeJoint.connectedAnchor = new Vector2(-0.3f, -0.18f); // Connected to another ego
         }
         FMODUnity.RuntimeManager.PlayOneShot("event:/MiniGames/PlaneDream/CloneCatch", transform.position);
-        Vector3 bodyPosition = toAttachTo.transform.position;
-        transform.position = bodyPosition;
+        transform.position = toAttachTo.transform.position;
         // Heavier and damped while attached so the chain trails steadily; Detatch makes it light
         // again.
         theRigidBody.mass = 0.4f;

@@ -28,8 +28,7 @@ public class NPC : Actor
 		//get a guid if we don't have one already, so we can reference it for save files later
 		if(guID == string.Empty)
 		{
-			System.Guid g = System.Guid.NewGuid();
-			guID = g.ToString();
+			guID = System.Guid.NewGuid().ToString();
 		}
 		
 		theTransform = transform;
@@ -198,8 +197,7 @@ public class NPC : Actor
 		// coroutines.
 		if(this.gameObject.activeInHierarchy && targetingCheck == null)
 		{
-			IEnumerator routine = TargetingRoutine();
-			targetingCheck = StartCoroutine(routine);
+			targetingCheck = StartCoroutine(TargetingRoutine());
 		}
 	}
 	public virtual void StopTargetingCheck()
@@ -216,8 +214,7 @@ public class NPC : Actor
 		{
 			TargetLogic();
 			// Each pass waits a random 0.25 to 0.5 s, so NPCs do not all check on the same frame.
-			float sec = Random.Range(0.25f, 0.5f);
-			yield return new WaitForSeconds(sec);
+			yield return new WaitForSeconds(Random.Range(0.25f, 0.5f));
 		}
 	}
 	protected virtual void TargetLogic()
