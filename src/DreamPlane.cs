@@ -50,9 +50,9 @@ public class DreamPlane : MonoBehaviour {
                         // Window people are numbered 0-23 row by row, e.g. WindowPerson13 gives
                         // row 1, seat 5.
                         int rawIndex = int.Parse(innerChild.gameObject.name.Replace("WindowPerson", string.Empty));
-                        int index1 = (int)(rawIndex/8);
-                        int index2 = rawIndex - (8*index1);
-                        passengers[index1, index2] = innerChild.gameObject.GetComponent<SpriteRenderer>();
+                        int row = rawIndex/8;
+                        int seat = rawIndex - (8*row);
+                        passengers[row, seat] = innerChild.gameObject.GetComponent<SpriteRenderer>();
 
                     }
                 }
@@ -288,9 +288,8 @@ public class DreamPlane : MonoBehaviour {
     }
 
     private DreamDebris CreateNewDebrisFromPrefab(){
-        GameObject newObj = (GameObject)GameObject.Instantiate(debrisPrefabs[Random.Range(0, debrisPrefabs.Length)], Vector3.zero, Quaternion.identity);
-        DreamDebris objComp = newObj.GetComponent<DreamDebris>();
-        return objComp;
+        GameObject newObj = GameObject.Instantiate(debrisPrefabs[Random.Range(0, debrisPrefabs.Length)], Vector3.zero, Quaternion.identity);
+        return newObj.GetComponent<DreamDebris>();
     }
 
     private FallingEgo GetNewEgo(){
@@ -302,9 +301,8 @@ public class DreamPlane : MonoBehaviour {
     }
 
     private FallingEgo CreateNewFallingEgoFromPrefab(){
-        GameObject newObj = (GameObject)GameObject.Instantiate(FallingEgoPrefab, Vector3.zero, Quaternion.identity);
-        FallingEgo objComp = newObj.GetComponent<FallingEgo>();
-        return objComp;
+        GameObject newObj = GameObject.Instantiate(FallingEgoPrefab, Vector3.zero, Quaternion.identity);
+        return newObj.GetComponent<FallingEgo>();
     }
 
     private IEnumerator ShakeCamera(){

@@ -64,8 +64,7 @@ public class FallingEgo : MonoBehaviour {
             theHingeJoint.connectedAnchor = new Vector2(-0.3f, -0.18f); // Connected to another ego
         }
         FMODUnity.RuntimeManager.PlayOneShot("event:/MiniGames/PlaneDream/CloneCatch", transform.position);
-        Vector3 bodyPosition = toAttachTo.transform.position;
-        transform.position = bodyPosition;
+        transform.position = toAttachTo.transform.position;
         // Heavier and damped while attached so the chain trails steadily; Detatch makes it light
         // again.
         theRigidBody.mass = 0.4f;
@@ -105,8 +104,8 @@ public class FallingEgo : MonoBehaviour {
     void Update(){
         if(currState == EgoState.MovingToAnchor){
             // Aims below and to the left of the target so the ego trails behind it.
-            Vector3 connectedBody = attatchedBody.transform.position + new Vector3(-0.5f, -0.5f); // offset, dont come in exactly overtop of the guy
-            Vector3 toConnectionPoint = connectedBody - transform.position;
+            Vector3 connectionPoint = attatchedBody.transform.position + new Vector3(-0.5f, -0.5f); // offset, dont come in exactly overtop of the guy
+            Vector3 toConnectionPoint = connectionPoint - transform.position;
             // Snaps once within 0.1 units (0.01 squared); movement of 10 units per second can step
             // past this, which is handled by the next frame's correction.
             if(toConnectionPoint.sqrMagnitude <= 0.01f){
