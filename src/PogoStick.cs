@@ -13,12 +13,11 @@ public class PogoStick : Vehicle
 		this.spriteTransform = this.theRenderer.transform;
 		this.spriteRestPosition = this.spriteTransform.localPosition;
 		// The shadow starts fully transparent and only appears during a jump.
-		foreach (object obj in this.theTransform)
+		foreach (Transform child in this.theTransform)
 		{
-			Transform transform = (Transform)obj;
-			if (transform.gameObject.name == "Shadow")
+			if (child.gameObject.name == "Shadow")
 			{
-				this.shadowSprite = transform.gameObject.GetComponent<SpriteRenderer>();
+				this.shadowSprite = child.gameObject.GetComponent<SpriteRenderer>();
 				this.shadowSprite.color = new Color(1f, 1f, 1f, 0f);
 			}
 		}

@@ -12,14 +12,13 @@ public class Vehicle : Actor
 		this.theRigidBody = base.gameObject.GetComponent<Rigidbody2D>();
 		this.theCollider = base.gameObject.GetComponent<Collider2D>();
 		this.attatchedNPC = attatchedNpc;
-		foreach (object obj in this.theTransform)
+		foreach (Transform child in this.theTransform)
 		{
-			Transform transform = (Transform)obj;
 			// Renderer and animator come from a child named "Sprite"; without one they stay unset.
-			if (transform.gameObject.name == "Sprite")
+			if (child.gameObject.name == "Sprite")
 			{
-				this.theRenderer = transform.gameObject.GetComponent<SpriteRenderer>();
-				this.theAnimator = transform.gameObject.GetComponent<Animator>();
+				this.theRenderer = child.gameObject.GetComponent<SpriteRenderer>();
+				this.theAnimator = child.gameObject.GetComponent<Animator>();
 			}
 		}
 	}
