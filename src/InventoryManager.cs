@@ -700,11 +700,11 @@ public class InventoryManager : MonoBehaviour {
 
             //Destroy the old inventory container, if there is one
             if (invContainer != null) {
-                foreach (Transform obj in invContainer.transform) {
+                foreach (Transform child in invContainer.transform) {
                     // These named children are kept because they are the InfoBar and the equip
                     // animations parented under the container.
-                    if (obj.gameObject.name != "InfoBar" && obj.gameObject.name != "EquipAnimFeet" && obj.gameObject.name != "EquipAnimBody" && obj.gameObject.name != "EquipAnimHead") {
-                        Destroy(obj.gameObject);
+                    if (child.gameObject.name != "InfoBar" && child.gameObject.name != "EquipAnimFeet" && child.gameObject.name != "EquipAnimBody" && child.gameObject.name != "EquipAnimHead") {
+                        Destroy(child.gameObject);
                     }
                 }
             }

@@ -30,39 +30,39 @@ public class PogoStick : Vehicle
 		{
 			return;
 		}
-		Vector2 vector = Vector2.zero;
+		Vector2 inputDirection = Vector2.zero;
 		// A held button or an analog stick past 0.15 counts, so small stick drift is ignored.
 		if ((Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") > 0f) || Input.GetAxis("VERTICAL") >= 0.15f)
 		{
-			vector += Vector2.up;
+			inputDirection += Vector2.up;
 		}
 		if ((Input.GetButton("VERTICAL") && Input.GetAxisRaw("VERTICAL") < 0f) || Input.GetAxis("VERTICAL") <= -0.15f)
 		{
-			vector -= Vector2.up;
+			inputDirection -= Vector2.up;
 		}
 		if ((Input.GetButton("HORIZONTAL") && Input.GetAxisRaw("HORIZONTAL") > 0f) || Input.GetAxis("HORIZONTAL") >= 0.15f)
 		{
-			vector += Vector2.right;
+			inputDirection += Vector2.right;
 		}
 		if ((Input.GetButton("HORIZONTAL") && Input.GetAxisRaw("HORIZONTAL") < 0f) || Input.GetAxis("HORIZONTAL") <= -0.15f)
 		{
-			vector -= Vector2.right;
+			inputDirection -= Vector2.right;
 		}
-		if (vector != Vector2.zero)
+		if (inputDirection != Vector2.zero)
 		{
 			// Vertical input beats horizontal for facing: up-right faces up. Only left mirrors the
 			// sprite.
-			if (vector.y < 0f)
+			if (inputDirection.y < 0f)
 			{
 				this.direction = 3;
 				this.spriteTransform.localScale = new Vector3(1f, 1f, 1f);
 			}
-			else if (vector.y > 0f)
+			else if (inputDirection.y > 0f)
 			{
 				this.direction = 1;
 				this.spriteTransform.localScale = new Vector3(1f, 1f, 1f);
 			}
-			else if (vector.x > 0f)
+			else if (inputDirection.x > 0f)
 			{
 				this.direction = 0;
 				this.spriteTransform.localScale = new Vector3(1f, 1f, 1f);
@@ -73,7 +73,7 @@ public class PogoStick : Vehicle
 				this.spriteTransform.localScale = new Vector3(-1f, 1f, 1f);
 			}
 			// Diagonal input is normalized in Jump, so diagonal hops are no faster.
-			this.Jump(vector);
+			this.Jump(inputDirection);
 			return;
 		}
 		if (Input.GetButtonDown("JUMP/ACTION"))
