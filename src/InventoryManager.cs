@@ -741,20 +741,20 @@ public class InventoryManager : MonoBehaviour {
     /// </summary>
     void SetOffsetValues() {
         if (gotBag)
-            offsetFromPlayer[0] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+            offsetFromPlayer[0] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
         else
-            offsetFromPlayer[0] = new Vector3(((float)(18) * uiCamScale) * -(numOfSlotsWide + 4), ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+            offsetFromPlayer[0] = new Vector3((18 * uiCamScale) * -(numOfSlotsWide + 4), (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
 
-        offsetFromPlayer[1] = new Vector3((float)(18) * uiCamScale, ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
-        offsetFromPlayer[2] = new Vector3((float)(18) * uiCamScale, (float)(16) * uiCamScale, 0f);
+        offsetFromPlayer[1] = new Vector3(18 * uiCamScale, (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+        offsetFromPlayer[2] = new Vector3(18 * uiCamScale, 16 * uiCamScale, 0f);
 
         // This value is always replaced by the gotBag branch below.
-        offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, (float)(16) * uiCamScale, 0f);
+        offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, 16 * uiCamScale, 0f);
 
         if (gotBag)
-            offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, (float)(16) * uiCamScale, 0f);
+            offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, 16 * uiCamScale, 0f);
         else
-            offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -(numOfSlotsWide + 4), (float)(16) * uiCamScale, 0f);
+            offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -(numOfSlotsWide + 4), 16 * uiCamScale, 0f);
     }
 
     public void SelectItemForCombine(Transform boxSelected) {
