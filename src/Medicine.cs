@@ -3,7 +3,6 @@ using UnityEngine;
 public class Medicine : Item {
 
 	public Medicine() {
-		// The name string is kept unchanged on purpose, as the comment asks.
 		name = "Medicine";		//*PRESERVE NAMES
 		description = "I need these to stay alive.";
 		// Only this item sets isUseable here, so it can be used from the inventory.
