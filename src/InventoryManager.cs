@@ -700,11 +700,11 @@ public class InventoryManager : MonoBehaviour {
 
             //Destroy the old inventory container, if there is one
             if (invContainer != null) {
-                foreach (Transform obj in invContainer.transform) {
+                foreach (Transform child in invContainer.transform) {
                     // These named children are kept because they are the InfoBar and the equip
                     // animations parented under the container.
-                    if (obj.gameObject.name != "InfoBar" && obj.gameObject.name != "EquipAnimFeet" && obj.gameObject.name != "EquipAnimBody" && obj.gameObject.name != "EquipAnimHead") {
-                        Destroy(obj.gameObject);
+                    if (child.gameObject.name != "InfoBar" && child.gameObject.name != "EquipAnimFeet" && child.gameObject.name != "EquipAnimBody" && child.gameObject.name != "EquipAnimHead") {
+                        Destroy(child.gameObject);
                     }
                 }
             }
@@ -741,20 +741,20 @@ public class InventoryManager : MonoBehaviour {
     /// </summary>
     void SetOffsetValues() {
         if (gotBag)
-            offsetFromPlayer[0] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+            offsetFromPlayer[0] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
         else
-            offsetFromPlayer[0] = new Vector3(((float)(18) * uiCamScale) * -(numOfSlotsWide + 4), ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+            offsetFromPlayer[0] = new Vector3((18 * uiCamScale) * -(numOfSlotsWide + 4), (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
 
-        offsetFromPlayer[1] = new Vector3((float)(18) * uiCamScale, ((float)(16) * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
-        offsetFromPlayer[2] = new Vector3((float)(18) * uiCamScale, (float)(16) * uiCamScale, 0f);
+        offsetFromPlayer[1] = new Vector3(18 * uiCamScale, (16 * uiCamScale) * -(numOfSlotsHigh - 1), 0f);
+        offsetFromPlayer[2] = new Vector3(18 * uiCamScale, 16 * uiCamScale, 0f);
 
         // This value is always replaced by the gotBag branch below.
-        offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, (float)(16) * uiCamScale, 0f);
+        offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, 16 * uiCamScale, 0f);
 
         if (gotBag)
-            offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -numOfSlotsWide, (float)(16) * uiCamScale, 0f);
+            offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -numOfSlotsWide, 16 * uiCamScale, 0f);
         else
-            offsetFromPlayer[3] = new Vector3(((float)(18) * uiCamScale) * -(numOfSlotsWide + 4), (float)(16) * uiCamScale, 0f);
+            offsetFromPlayer[3] = new Vector3((18 * uiCamScale) * -(numOfSlotsWide + 4), 16 * uiCamScale, 0f);
     }
 
     public void SelectItemForCombine(Transform boxSelected) {
