@@ -466,7 +466,8 @@ public class DialogManager : MonoBehaviour
 
 	/// <summary>
 	/// Looks first under language/zone/room, then language/Global. The file starts with a "$...$"
-	/// header of numbered speaker names; the body uses "N:" markers, spaces and '#' line ends.
+	/// header that gives each numbered speaker the prefix of its pages (e.g. "~" for a thought);
+	/// the body uses "N:" markers, spaces and '#' line ends.
 	/// </summary>
 	public List<Dialog> MakeNewConvo(string fileName, Actor[] theTalkers)
 	{
@@ -482,10 +483,10 @@ public class DialogManager : MonoBehaviour
 		}
 
 		List<Dialog> fullDialog = new List<Dialog>();
-		List<string> visiKeys = new List<string>();
+		List<string> speakerPrefixes = new List<string>();
 
 		string textToUse = string.Empty;
-		string textToUseThreadTwo = string.Empty;
+		string currentWord = string.Empty;
 		string splitText = string.Empty;
 		
 		Actor tempActor = null;
@@ -514,10 +515,10 @@ public class DialogManager : MonoBehaviour
 			}
 			else if (char.IsDigit(c))
 			{
-				// Each digit in the header opens a new name slot; other characters append to the
+				// Each digit in the header opens a new prefix slot; other characters append to the
 				// latest slot.
 				tempIndex += 1;
-				visiKeys.Add(string.Empty);
+				speakerPrefixes.Add(string.Empty);
 			}
 			else if (c == '=')
 			{
@@ -527,7 +528,7 @@ public class DialogManager : MonoBehaviour
 			}
 			else
 			{
-				visiKeys[tempIndex - 1] += c;
+				speakerPrefixes[tempIndex - 1] += c;
 			}
 			dialogCharArrayEdits[i] = '\n';
 		}
@@ -551,13 +552,13 @@ public class DialogManager : MonoBehaviour
 			{
 				// Speaker digit 1 maps to theTalkers[0]; a digit beyond the array length throws.
 				tempIndex = ((int)char.GetNumericValue (c) - 1);
-				textToUse = visiKeys [tempIndex];
+				textToUse = speakerPrefixes [tempIndex];
 				tempActor = theTalkers [tempIndex];
 			}
 			else if (c == ' ')
 			{
-				splitText = textToUseThreadTwo;
-				textToUseThreadTwo = string.Empty;
+				splitText = currentWord;
+				currentWord = string.Empty;
 			
 				theText.UpdateNGUIText ();
 				// Measures the current page plus the next word; if it would overflow the label's
@@ -577,12 +578,12 @@ public class DialogManager : MonoBehaviour
 				{
 					textToUse += splitText;
 				}
-				textToUseThreadTwo += c;
+				currentWord += c;
 			}
 			else if (c == token_newLine)
 			{
-				splitText = textToUseThreadTwo;
-				textToUseThreadTwo = string.Empty;
+				splitText = currentWord;
+				currentWord = string.Empty;
 
 				theText.UpdateNGUIText ();
 				Vector2 layoutAttempt = NGUIText.CalculatePrintedSize (textToUse + " " + splitText);
@@ -610,7 +611,7 @@ public class DialogManager : MonoBehaviour
 			}
 			else
 			{
-				textToUseThreadTwo += c;
+				currentWord += c;
 			}
 		}
 		return fullDialog;
